@@ -1,0 +1,9 @@
+namespace VisualPathBuilderLib
+{
+	public class EmptyPlaceholder
+	{
+		public EmptyPlaceholder()
+		{
+		}
+	}
+}
