@@ -232,7 +232,7 @@ namespace KRevocationChecker
 				Log.EventLog.Write("Checking status of: " + m_certPath[0].SubjectDN, m_logId);
 			}
 
-			if (m_mechanism == CheckMechanism.OCSP || m_mechanism == CheckMechanism.MICROSOFT)
+			if (m_mechanism == CheckMechanism.OCSP || m_mechanism == CheckMechanism.ANY)
 			{
 				Log.EventLog.Write("Revocation Check Mechanism: OCSP", m_logId);
 
@@ -261,11 +261,11 @@ namespace KRevocationChecker
 				result = ocspChecker.GetStatus();
 				Log.EventLog.Flush(m_logId);
 
-				if (result.Success || !result.Success && m_mechanism != CheckMechanism.MICROSOFT)
+				if (result.Success || !result.Success && m_mechanism != CheckMechanism.ANY)
 					return result;
 			}
 			
-			if (m_mechanism == CheckMechanism.CRL || m_mechanism == CheckMechanism.MICROSOFT)
+			if (m_mechanism == CheckMechanism.CRL || m_mechanism == CheckMechanism.ANY)
 			{
 				Log.EventLog.Write("Revocation Check Mechanism: CRL", m_logId);
 

@@ -1,7 +1,7 @@
 namespace KRevocationChecker
 {
     /// <summary>
-    /// ANY presumably leaves the choice of mechanism open; this checker always reports CRL.
+    /// ANY checks by OCSP first and falls back to CRL when the OCSP check fails.
     /// </summary>
     public enum CheckMechanism
     {

@@ -2,6 +2,7 @@ using Org.BouncyCastle.X509;
 using System.Collections;
 using System.Net;
 using System.Security.Cryptography.X509Certificates;
+using X509Certificate = Org.BouncyCastle.X509.X509Certificate;
 
 namespace KRevocationChecker
 {

@@ -7,7 +7,7 @@ namespace VisualPathBuilderLib
 	public class VPCertificate
 	{
 		private const string DISC_PROV_STORE			= "Provided certificate";
-		private const string DISC_AIA_HTTP				= "AIA Extension (http)";
+		internal const string DISC_AIA_HTTP				= "AIA Extension (http)";
 		private const string DISC_LOC_MACHINE_STORE		= "Local Machine Store";
 		
 		private X509Certificate		m_bcCert;

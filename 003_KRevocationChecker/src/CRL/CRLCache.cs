@@ -564,7 +564,7 @@ namespace KRevocationChecker.CRL
         private bool crlIsTimeValid(X509Crl crl)
         {
             DateTime thisUpdate = crl.ThisUpdate;
-            DateTime nextUpdate = (DateTime)(crl.NextUpdate);
+            DateTime nextUpdate = crl.NextUpdate.Value;
             DateTime now = DateTime.UtcNow;
             if (thisUpdate.CompareTo(now) < 0 && nextUpdate.CompareTo(now) > 0)
             {

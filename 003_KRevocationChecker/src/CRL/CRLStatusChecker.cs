@@ -2,8 +2,6 @@ using System;
 using Org.BouncyCastle.X509;
 using Org.BouncyCastle.Security;
 using Org.BouncyCastle.Utilities.Net;
-using Org.BouncyCastle.I18n;
-using Org.BouncyCastle.I18n.Filter;
 using Org.BouncyCastle.Asn1;
 using Org.BouncyCastle.Asn1.X509;
 using Org.BouncyCastle.Asn1.Ocsp;

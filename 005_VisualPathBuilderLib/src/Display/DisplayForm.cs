@@ -385,7 +385,7 @@ namespace VisualPathBuilderLib.Display
 				return;
 			}
 
-			DisplayCert.ShowCert(cert.BCCertificate);
+			Utils.Certs.ShowCert(cert.BCCertificate);
 		}
 
 		private void closeButton_Click(object sender, EventArgs e)

@@ -59,7 +59,7 @@ namespace VisualPathBuilderLib.Utils
 			if (c == null)
 				return "";
 
-			ArrayList cItem = c.SubjectDN.GetValues(X509ObjectIdentifiers.CommonName);
+			IList cItem = c.SubjectDN.GetValueList(X509ObjectIdentifiers.CommonName);
 			if (cItem.Count > 0)
 			{
 				return (string)cItem[0];

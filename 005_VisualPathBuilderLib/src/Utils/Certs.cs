@@ -58,7 +58,7 @@ namespace VisualPathBuilderLib.Utils
 
 		public static string CommonName(X509Certificate c)
 		{
-			ArrayList cItem = c.SubjectDN.GetValues(X509ObjectIdentifiers.CommonName);
+			IList cItem = c.SubjectDN.GetValueList(X509ObjectIdentifiers.CommonName);
 			if (cItem.Count > 0)
 			{
 				return (string)cItem[0];

@@ -1,0 +1,50 @@
+using System;
+using VisualPathBuilderLib;
+using VisualPathBuilderLib.Results;
+using Org.BouncyCastle.X509;
+using Xunit;
+
+namespace Security.Tests
+{
+	public class PathBuilderTests
+	{
+		[Fact]
+		public void BuildsAPathFromGivenCaAndRootCertificates()
+		{
+			PathBuilder builder = new PathBuilder();
+			builder.AddCACertificate(TestPki.Ca);
+			builder.AddTrustedRootCertificate(TestPki.Root);
+			CertPath path = builder.GetPath(TestPki.Good);
+
+			Assert.Equal(1, path.Result.Result);
+			Assert.True(path.IsRootTrusted);
+			Assert.Equal(new X509Certificate[] { TestPki.Good, TestPki.Ca, TestPki.Root }, path.GetOrderedBCCerts());
+		}
+
+		[Fact]
+		public void ReportsNoPathWhenTheIssuerIsMissing()
+		{
+			CertPath path = new PathBuilder().GetPath(TestPki.Good);
+
+			Assert.Equal(PathBuildReturnCodes.NoPathFound, path.Result.Result);
+			PathBuildError error = (PathBuildError)Assert.Single(path.Result.Errors);
+			Assert.Equal("The issuer of this certificate could not be found", error.ErrorMsg);
+			Assert.Equal(TestPki.Good, error.ErrorCert.BCCertificate);
+		}
+
+		[Fact]
+		public void FindsAMissingIssuerOverAiaHttp()
+		{
+			string caUrl = TestPki.Serve("ca-" + Guid.NewGuid() + ".cer", TestPki.Ca.GetEncoded());
+			X509Certificate leaf = TestPki.Issue(TestPki.Ca, TestPki.CaKey, "CN=Aia", TestPki.LeafKey.Public, 102, false, caUrl);
+			PathBuilder builder = new PathBuilder();
+			builder.AddTrustedRootCertificate(TestPki.Root);
+			CertPath path = builder.GetPath(leaf);
+
+			Assert.Equal(1, path.Result.Result);
+			VPCertificate[] certs = path.GetOrderedCerts();
+			Assert.Equal(TestPki.Ca, certs[1].BCCertificate);
+			Assert.Equal("AIA Extension (http)", certs[1].DiscoveredFrom);
+		}
+	}
+}

@@ -1,0 +1,166 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using Org.BouncyCastle.Asn1.X509;
+using Org.BouncyCastle.Crypto;
+using Org.BouncyCastle.Crypto.Generators;
+using Org.BouncyCastle.Crypto.Operators;
+using Org.BouncyCastle.Math;
+using Org.BouncyCastle.OpenSsl;
+using Org.BouncyCastle.Security;
+using Org.BouncyCastle.X509;
+using Org.BouncyCastle.X509.Extension;
+
+namespace Security.Tests
+{
+	/// <summary>
+	/// Test certificates (root, CA, a good and a revoked certificate), CRLs, and the servers the
+	/// tests run against on 127.0.0.1: an openssl OCSP responder and an http file server.
+	/// </summary>
+	static class TestPki
+	{
+		public static readonly string Dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "security-tests-" + Guid.NewGuid().ToString("N"))).FullName;
+		public static readonly AsymmetricCipherKeyPair RootKey = newKey(), CaKey = newKey(), LeafKey = newKey();
+		public static readonly X509Certificate Root = Issue(null, RootKey, "CN=Test Root", RootKey.Public, 1, true, null);
+		public static readonly X509Certificate Ca = Issue(Root, RootKey, "CN=Test CA", CaKey.Public, 2, true, null);
+		public static readonly X509Certificate Good = Issue(Ca, CaKey, "CN=Good", LeafKey.Public, 100, false, null);
+		public static readonly X509Certificate Revoked = Issue(Ca, CaKey, "CN=Revoked", LeafKey.Public, 101, false, null);
+
+		private static readonly Dictionary<string, byte[]> s_served = new Dictionary<string, byte[]>();
+		private static string s_httpBase;
+		private static string s_ocspUrl;
+
+		private static AsymmetricCipherKeyPair newKey()
+		{
+			RsaKeyPairGenerator gen = new RsaKeyPairGenerator();
+			gen.Init(new KeyGenerationParameters(new SecureRandom(), 2048));
+			return gen.GenerateKeyPair();
+		}
+
+		/// <summary>Issues a certificate; issuer null makes it self-signed.</summary>
+		public static X509Certificate Issue(X509Certificate issuer, AsymmetricCipherKeyPair signer, string subject, AsymmetricKeyParameter publicKey, long serial, bool isCa, string aiaIssuerUrl)
+		{
+			X509V3CertificateGenerator gen = new X509V3CertificateGenerator();
+			gen.SetSerialNumber(BigInteger.ValueOf(serial));
+			gen.SetIssuerDN(issuer == null ? new X509Name(subject) : issuer.SubjectDN);
+			gen.SetSubjectDN(new X509Name(subject));
+			gen.SetNotBefore(DateTime.UtcNow.AddDays(-1));
+			gen.SetNotAfter(DateTime.UtcNow.AddYears(1));
+			gen.SetPublicKey(publicKey);
+			gen.AddExtension(X509Extensions.SubjectKeyIdentifier, false, new SubjectKeyIdentifierStructure(publicKey));
+			gen.AddExtension(X509Extensions.AuthorityKeyIdentifier, false, new AuthorityKeyIdentifierStructure(signer.Public));
+			if (isCa)
+				gen.AddExtension(X509Extensions.BasicConstraints, true, new BasicConstraints(true));
+			if (aiaIssuerUrl != null)
+				gen.AddExtension(X509Extensions.AuthorityInfoAccess, false, new AuthorityInformationAccess(
+					new AccessDescription(AccessDescription.IdADCAIssuers, new GeneralName(GeneralName.UniformResourceIdentifier, aiaIssuerUrl))));
+			return gen.Generate(new Asn1SignatureFactory("SHA256WithRSA", signer.Private));
+		}
+
+		/// <summary>A CRL from the CA (or from another key) that revokes the given certificates.</summary>
+		public static X509Crl Crl(DateTime nextUpdate, AsymmetricCipherKeyPair signer, params X509Certificate[] revoked)
+		{
+			X509V2CrlGenerator gen = new X509V2CrlGenerator();
+			gen.SetIssuerDN(Ca.SubjectDN);
+			gen.SetThisUpdate(nextUpdate < DateTime.UtcNow ? nextUpdate.AddDays(-1) : DateTime.UtcNow.AddHours(-1));
+			gen.SetNextUpdate(nextUpdate);
+			gen.AddExtension(X509Extensions.AuthorityKeyIdentifier, false, new AuthorityKeyIdentifierStructure(CaKey.Public));
+			foreach (X509Certificate cert in revoked)
+				gen.AddCrlEntry(cert.SerialNumber, DateTime.UtcNow.AddHours(-1), CrlReason.KeyCompromise);
+			return gen.Generate(new Asn1SignatureFactory("SHA256WithRSA", signer.Private));
+		}
+
+		public static string WriteFile(string name, byte[] data)
+		{
+			string path = Path.Combine(Dir, name);
+			File.WriteAllBytes(path, data);
+			return path;
+		}
+
+		public static int FreePort()
+		{
+			TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+			l.Start();
+			int port = ((IPEndPoint)l.LocalEndpoint).Port;
+			l.Stop();
+			return port;
+		}
+
+		/// <summary>Serves data at http://127.0.0.1:port/name and returns that URL.</summary>
+		public static string Serve(string name, byte[] data)
+		{
+			lock (s_served)
+			{
+				if (s_httpBase == null)
+				{
+					s_httpBase = "http://127.0.0.1:" + FreePort() + "/";
+					HttpListener listener = new HttpListener();
+					listener.Prefixes.Add(s_httpBase);
+					listener.Start();
+					new Thread(() => serve(listener)) { IsBackground = true }.Start();
+				}
+				s_served[name] = data;
+				return s_httpBase + name;
+			}
+		}
+
+		private static void serve(HttpListener listener)
+		{
+			while (true)
+			{
+				HttpListenerContext ctx = listener.GetContext();
+				byte[] data;
+				lock (s_served)
+					s_served.TryGetValue(ctx.Request.Url.AbsolutePath.TrimStart('/'), out data);
+				ctx.Response.StatusCode = data == null ? 404 : 200;
+				if (data != null)
+					ctx.Response.OutputStream.Write(data, 0, data.Length);
+				ctx.Response.Close();
+			}
+		}
+
+		/// <summary>An `openssl ocsp` responder for the CA that knows Good and Revoked.</summary>
+		public static string OcspUrl
+		{
+			get
+			{
+				lock (s_served)
+				{
+					if (s_ocspUrl == null)
+						s_ocspUrl = startResponder();
+					return s_ocspUrl;
+				}
+			}
+		}
+
+		private static string startResponder()
+		{
+			string expiry = DateTime.UtcNow.AddYears(1).ToString("yyMMddHHmmss") + "Z";
+			File.WriteAllText(Path.Combine(Dir, "index.txt"),
+				"V\t" + expiry + "\t\t64\tunknown\t/CN=Good\n" +
+				"R\t" + expiry + "\t" + DateTime.UtcNow.AddHours(-1).ToString("yyMMddHHmmss") + "Z\t65\tunknown\t/CN=Revoked\n");
+			writePem("ca.pem", Ca);
+			writePem("ca.key", CaKey.Private);
+			int port = FreePort();
+			// timeout ends the responder some minutes after the tests are done.
+			Process p = Process.Start(new ProcessStartInfo("timeout", "600 openssl ocsp -index index.txt -port " + port + " -rsigner ca.pem -rkey ca.key -CA ca.pem")
+				{ WorkingDirectory = Dir, UseShellExecute = false, RedirectStandardOutput = true });
+			// The responder serves one connection at a time, so it is not probed: its ACCEPT line
+			// says it listens.
+			while (!p.StandardOutput.ReadLine().StartsWith("ACCEPT"))
+			{
+			}
+			return "http://127.0.0.1:" + port;
+		}
+
+		private static void writePem(string name, object o)
+		{
+			using (StreamWriter w = new StreamWriter(Path.Combine(Dir, name)))
+				new PemWriter(w).WriteObject(o);
+		}
+	}
+}
