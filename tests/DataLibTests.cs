@@ -12,11 +12,10 @@ namespace Security.Tests
 		[Fact]
 		public void SettingsSaveAndLoadAgainWithEncryptedPasswords()
 		{
-			ConfigSettings settings = new ConfigSettings();
-			string file = settings.getConfigFilename();
-			byte[] original = File.Exists(file) ? File.ReadAllBytes(file) : null;
-			try
+			TestPki.KeepSettingsFile(() =>
 			{
+				ConfigSettings settings = new ConfigSettings();
+				string file = settings.getConfigFilename();
 				settings.AddTestCase("ocsp case", "http://127.0.0.1:8888", HttpReqMethod.GET, TestPki.Good, ExpectedResults.SUCCESS_REVOKED,
 					true, "a@mail.example;b@mail.example", IntervalType.MINUTES, 5, true, 500, 60, true, false, false, true);
 				TestCaseSettings crl = new TestCaseSettings();
@@ -51,14 +50,7 @@ namespace Security.Tests
 
 				File.AppendAllText(file, "extra line\n");
 				Assert.False(new ConfigSettings().load());
-			}
-			finally
-			{
-				if (original == null)
-					File.Delete(file);
-				else
-					File.WriteAllBytes(file, original);
-			}
+			});
 		}
 
 		[Fact]

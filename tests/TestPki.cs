@@ -157,6 +157,63 @@ namespace Security.Tests
 			return "http://127.0.0.1:" + port;
 		}
 
+		private static readonly System.Text.StringBuilder s_mail = new System.Text.StringBuilder();
+		private static int s_smtpPort;
+
+		/// <summary>Python's smtpd DebuggingServer on 127.0.0.1; Mail holds what it printed.</summary>
+		public static int SmtpPort
+		{
+			get
+			{
+				lock (s_mail)
+				{
+					if (s_smtpPort == 0)
+					{
+						s_smtpPort = FreePort();
+						Process p = Process.Start(new ProcessStartInfo("timeout", "600 python3 -u -W ignore -m smtpd -n -c DebuggingServer 127.0.0.1:" + s_smtpPort)
+							{ UseShellExecute = false, RedirectStandardOutput = true });
+						p.OutputDataReceived += (sender, e) => { lock (s_mail) s_mail.AppendLine(e.Data); };
+						p.BeginOutputReadLine();
+						Thread.Sleep(1000);
+					}
+					return s_smtpPort;
+				}
+			}
+		}
+
+		public static string Mail
+		{
+			get { lock (s_mail) return s_mail.ToString(); }
+		}
+
+		public static bool WaitFor(Func<bool> condition, int seconds)
+		{
+			for (DateTime end = DateTime.UtcNow.AddSeconds(seconds); DateTime.UtcNow < end; Thread.Sleep(200))
+			{
+				if (condition())
+					return true;
+			}
+			return condition();
+		}
+
+		/// <summary>Runs a test that writes settings.dat and puts back the file that was there.</summary>
+		public static void KeepSettingsFile(Action test)
+		{
+			string file = new OCSPMonDataLib.Config.ConfigSettings().getConfigFilename();
+			byte[] original = File.Exists(file) ? File.ReadAllBytes(file) : null;
+			try
+			{
+				test();
+			}
+			finally
+			{
+				if (original == null)
+					File.Delete(file);
+				else
+					File.WriteAllBytes(file, original);
+			}
+		}
+
 		private static void writePem(string name, object o)
 		{
 			using (StreamWriter w = new StreamWriter(Path.Combine(Dir, name)))

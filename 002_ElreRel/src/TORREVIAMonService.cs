@@ -12,14 +12,6 @@ using System.Security.Principal;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 
-using krev;
-using krev.samples.utils.licensing;
-using krev.revocationresult.datamodel;
-using krev.configuration;
-using krev.revocationresult.transport;
-using krev.credentials;
-using java.text;
-
 namespace ElreRel
 {
 	/// <summary>
@@ -77,6 +69,7 @@ namespace ElreRel
 			// Turn off the timers.
 			m_settingsTimer.Stop();
 			m_settingsTimer.Enabled = false;
+			m_webSummaryTimer.Stop();
 
 			// The final page is written with running false, so its caption ends in "(Stopped!)".
 			generateWebSummary(false);
@@ -381,7 +374,7 @@ namespace ElreRel
 		private void writeWebSummaryFiles(String summaryData)
 		{
 			// Any value other than Local publishes via FTP.
-			if (m_settings.WebPageSettings.WebFilesLocation == FilesLocation.Local)
+			if (m_settings.WebPageSettings.WebFilesLocation == FilesLocation.LOCAL)
 			{
 				saveFilesLocally(summaryData);
 			}

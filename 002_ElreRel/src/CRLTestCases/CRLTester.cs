@@ -267,12 +267,12 @@ namespace ElreRel.CRLTestCases
 
                     // Only Good and Revoked are compared. Any other expected value lets both
                     // outcomes pass.
-                    if (m_testCase.CrlCheckCertExpectedStatus == ExpectedResults.Good && revoked)
+                    if (m_testCase.CrlCheckCertExpectedStatus == ExpectedResults.SUCCESS_GOOD && revoked)
                     {
                         throw new Exception("Certificate " + certInfo + " is revoked.  Test case requires that this certificate is good");
                     }
 
-                    if (m_testCase.CrlCheckCertExpectedStatus == ExpectedResults.Revoked && !revoked)
+                    if (m_testCase.CrlCheckCertExpectedStatus == ExpectedResults.SUCCESS_REVOKED && !revoked)
                     {
                         throw new Exception("Certificate " + certInfo + " is NOT revoked.  Test case requires that this certificate is revoked");
                     }
@@ -434,7 +434,7 @@ namespace ElreRel.CRLTestCases
 
                 switch (m_testCase.CrlLifetimeUnits)
                 {
-                    case IntervalType.Days:
+                    case IntervalType.DAYS:
                         {
                             // The long literal keeps the multiplication in 64 bits, so large
                             // values do not overflow int. For example, 7 days gives 7 * 86400 =
@@ -443,19 +443,19 @@ namespace ElreRel.CRLTestCases
 
                             break;
                         }
-                    case IntervalType.Hours:
+                    case IntervalType.HOURS:
                         {
                             testSeconds = m_testCase.CrlLifetimeValue * 60L * 60;
 
                             break;
                         }
-                    case IntervalType.Minutes:
+                    case IntervalType.MINUTES:
                         {
                             testSeconds = m_testCase.CrlLifetimeValue * 60L;
 
                             break;
                         }
-                    case IntervalType.Seconds:
+                    case IntervalType.SECONDS:
                         {
                             testSeconds = m_testCase.CrlLifetimeValue;
 
@@ -501,19 +501,19 @@ namespace ElreRel.CRLTestCases
         {
             switch (intervalType)
             {
-                case IntervalType.Days:
+                case IntervalType.DAYS:
                     {
                         return "days";
                     }
-                case IntervalType.Hours:
+                case IntervalType.HOURS:
                     {
                         return "hours";
                     }
-                case IntervalType.Minutes:
+                case IntervalType.MINUTES:
                     {
                         return "minutes";
                     }
-                case IntervalType.Seconds:
+                case IntervalType.SECONDS:
                     {
                         return "seconds";
                     }

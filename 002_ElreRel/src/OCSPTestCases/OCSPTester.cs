@@ -56,17 +56,17 @@ namespace ElreRel.OCSPTestCases
         private int getIntervalAsMS()
         {
             int total = m_testCase.Interval;
-            if (m_testCase.IntervalType == IntervalType.Days)
+            if (m_testCase.IntervalType == IntervalType.DAYS)
             {
                 // Interval arrives in int arithmetic, so 25 days is 2,160,000,000 ms and overflows
                 // to a negative value, which the timer rejects when Start assigns it.
                 return total * 1000 * 60 * 60 * 24;
             }
-            else if (m_testCase.IntervalType == IntervalType.Hours)
+            else if (m_testCase.IntervalType == IntervalType.HOURS)
             {
                 return total * 1000 * 60 * 60;
             }
-            else if (m_testCase.IntervalType == IntervalType.Minutes)
+            else if (m_testCase.IntervalType == IntervalType.MINUTES)
             {
                 return total * 1000 * 60;
             }
@@ -204,8 +204,8 @@ namespace ElreRel.OCSPTestCases
             checker.LogId = m_uniqueId;
 
             checker.OcspUrl = m_testCase.Url;
-            // Every value other than HttpGet sends the request by POST.
-            checker.HttpReqMethod = (m_testCase.HttpRequestMethod == HttpReqMethod.HttpGet ? "GET" : "POST");
+            // Every value other than GET sends the request by POST.
+            checker.HttpReqMethod = (m_testCase.HttpRequestMethod == HttpReqMethod.GET ? "GET" : "POST");
             checker.PermittedTimeSkewInSecs = m_settings.GlobalSettings.PermittedTimeSkew;
             checker.IncludeNonce = m_testCase.SendNonce;
 
@@ -243,65 +243,65 @@ namespace ElreRel.OCSPTestCases
                 // so an expected error status passes when the responder returns that error.
                 switch (checkResult.ResponseStatus)
                 {
-                    case ResponseStatus.InternalError:
+                    case ResponseStatus.INTERNAL_ERROR:
                         descriptionOfProblem = "Error - Internal Error";
-                        if (m_testCase.ExpectedResult != ExpectedResults.InternalError)
+                        if (m_testCase.ExpectedResult != ExpectedResults.ERROR_INTERNAL_ERROR)
                         {
                             testPassed = false;
                         }
                         break;
 
-                    case ResponseStatus.MalformedRequest:
+                    case ResponseStatus.MALFORMED_REQUEST:
                         descriptionOfProblem = "Error - Malformed Request";
-                        if (m_testCase.ExpectedResult != ExpectedResults.MalFormed)
+                        if (m_testCase.ExpectedResult != ExpectedResults.ERROR_MALFORMED_REQUEST)
                         {
                             testPassed = false;
                         }
                         break;
 
-                    case ResponseStatus.SigRequired:
+                    case ResponseStatus.SIGNATURE_REQUIRED:
                         descriptionOfProblem = "Error - Signature Required";
-                        if (m_testCase.ExpectedResult != ExpectedResults.SignatureRequired)
+                        if (m_testCase.ExpectedResult != ExpectedResults.ERROR_SIGNATURE_REQUIRED)
                         {
                             testPassed = false;
                         }
                         break;
-                    case ResponseStatus.TryLater:
+                    case ResponseStatus.TRY_LATER:
                         descriptionOfProblem = "Error - Try Later";
-                        if (m_testCase.ExpectedResult != ExpectedResults.TryLater)
+                        if (m_testCase.ExpectedResult != ExpectedResults.ERROR_TRY_LATER)
                         {
                             testPassed = false;
                         }
                         break;
-                    case ResponseStatus.Unauthorised:
+                    case ResponseStatus.UNAUTHORIZED:
                         descriptionOfProblem = "Error - Unauthorized";
-                        if (m_testCase.ExpectedResult != ExpectedResults.Unauthorized)
+                        if (m_testCase.ExpectedResult != ExpectedResults.ERROR_UNAUTHORIZED)
                         {
                             testPassed = false;
                         }
                         break;
-                    case ResponseStatus.Successful:
+                    case ResponseStatus.SUCCESSFUL:
                         // A certificate status with no case here leaves the test passing, with the
                         // description still reading "None".
                         switch (checkResult.CertificateStatus)
                         {
-                            case RevocationStatus.Good:
+                            case RevocationStatus.GOOD:
                                 descriptionOfProblem = "Success - Good";
-                                if (m_testCase.ExpectedResult != ExpectedResults.Good)
+                                if (m_testCase.ExpectedResult != ExpectedResults.SUCCESS_GOOD)
                                 {
                                     testPassed = false;
                                 }
                                 break;
-                            case RevocationStatus.Revoked:
+                            case RevocationStatus.REVOKED:
                                 descriptionOfProblem = "Success - Revoked";
-                                if (m_testCase.ExpectedResult != ExpectedResults.Revoked)
+                                if (m_testCase.ExpectedResult != ExpectedResults.SUCCESS_REVOKED)
                                 {
                                     testPassed = false;
                                 }
                                 break;
-                            case RevocationStatus.Unknown:
+                            case RevocationStatus.UNKNOWN:
                                 descriptionOfProblem = "Success - Unknown";
-                                if (m_testCase.ExpectedResult != ExpectedResults.Unknown)
+                                if (m_testCase.ExpectedResult != ExpectedResults.SUCCESS_UNKNOWN)
                                 {
                                     testPassed = false;
                                 }
@@ -344,7 +344,7 @@ namespace ElreRel.OCSPTestCases
                 }
 
                 // The event id is the value entered by the user
-                EventLog.WriteEntry(eventLogSource, eventLogMessage, EventLogEntryType.Error, m_testCase.EventLogId);
+                EventLog.WriteEntry(eventLogSource, eventLogMessage, System.Diagnostics.EventLogEntryType.Error, m_testCase.EventLogId);
             }
             catch (Exception e)
             {

@@ -496,7 +496,9 @@ namespace KRevocationChecker.OCSP
 				{
 					m_responseTimeMillisecs = s.ElapsedMilliseconds;
 					EventLog.Write("[TIMESTAMP] Received Response in " + m_responseTimeMillisecs + " milliseconds", LogId);
-					return new OcspResp(instream);
+					OcspResp ocspResp = new OcspResp(instream);
+					webResp.Close();
+					return ocspResp;
 				}
 
 				m_errorMessage = "There was no response from the OCSP server";
