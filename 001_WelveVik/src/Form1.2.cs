@@ -19,36 +19,38 @@ namespace WelveVik
     {
         #region UI and control functions
         /// <summary>
-        /// Maps the combo box position to the enum, so the combo items must stay in this order.
-        /// With no selection (-1) the result is TestPasses.
+        /// Maps the combo box position to the enum, so the combo items must stay in the enum's
+        /// order. With no selection (-1) the result is SUCCESS_GOOD.
         /// </summary>
         private ExpectedResults getExpectedResult()
         {
             switch (expectedResultComboBox.SelectedIndex)
             {
-                case 0: return ExpectedResults.TestPasses;
-                case 1: return ExpectedResults.TestFails;
-                case 2: return ExpectedResults.Certificate_Good;
-                case 3: return ExpectedResults.CertificateExpired;
-                case 4: return ExpectedResults.CertificateRevoked;
-                case 5: return ExpectedResults.CertificateOnHold;
-                default : return ExpectedResults.TestPasses;
+                case 0: return ExpectedResults.SUCCESS_GOOD;
+                case 1: return ExpectedResults.SUCCESS_REVOKED;
+                case 2: return ExpectedResults.SUCCESS_UNKNOWN;
+                case 3: return ExpectedResults.ERROR_TRY_LATER;
+                case 4: return ExpectedResults.ERROR_SIGNATURE_REQUIRED;
+                case 5: return ExpectedResults.ERROR_UNAUTHORIZED;
+                case 6: return ExpectedResults.ERROR_INTERNAL_ERROR;
+                case 7: return ExpectedResults.ERROR_MALFORMED_REQUEST;
+                default : return ExpectedResults.SUCCESS_GOOD;
             }
         }
 
         /// <summary>
-        /// The combo order is Minutes, Hours, Days, Seconds. Any other index, including no
+        /// The combo order is Seconds, Minutes, Hours, Days. Any other index, including no
         /// selection, falls back to Seconds.
         /// </summary>
         private OCSPMonDataLib.Config.IntervalType getIntervalType()
         {
             switch (intervalTypeComboBox.SelectedIndex)
             {
-                case 0: return OCSPMonDataLib.Config.IntervalType.Minutes; 
-                case 1: return OCSPMonDataLib.Config.IntervalType.Hours;
-                case 2: return OCSPMonDataLib.Config.IntervalType.Days;
-                case 3: return OCSPMonDataLib.Config.IntervalType.Seconds;
-                default : return OCSPMonDataLib.Config.IntervalType.Seconds;
+                case 0: return OCSPMonDataLib.Config.IntervalType.SECONDS; 
+                case 1: return OCSPMonDataLib.Config.IntervalType.MINUTES;
+                case 2: return OCSPMonDataLib.Config.IntervalType.HOURS;
+                case 3: return OCSPMonDataLib.Config.IntervalType.DAYS;
+                default : return OCSPMonDataLib.Config.IntervalType.SECONDS;
             }
         }
 
@@ -58,7 +60,7 @@ namespace WelveVik
         /// </summary>
         private bool inputOk()
         {
-            if (m_currentTestCase.TestCaseType == TestCaseType.OCSP_TEST)
+            if (m_currentTestCase.TestCaseType == TestCaseType.OCSP)
             {
                 if (urlTextBox.Text == null || urlTextBox.Text.Length == 0)
                 {
@@ -108,13 +110,13 @@ namespace WelveVik
             m_currentTestCase.IntervalType = getIntervalType();
             m_currentTestCase.DontRunAtWeekends = notWeekendsCheckBox.Checked;
 
-            if (m_currentTestCase.TestCaseType == TestCaseType.OCSP_TEST)
+            if (m_currentTestCase.TestCaseType == TestCaseType.OCSP)
             {
                 m_currentTestCase.UseProxy = useProxyCheckBox.Checked;
                 m_currentTestCase.Url = urlTextBox.Text;
-                // Only the exact text "POST" selects Post. Any other text, including an empty
-                // combo, gives Get.
-                m_currentTestCase.HttpRequestMethod = (httpReqTypeComboBox.Text.CompareTo("POST") == 0) ? HttpReqMethod.Post : HttpReqMethod.Get;
+                // Only the exact text "POST" selects POST. Any other text, including an empty
+                // combo, gives GET.
+                m_currentTestCase.HttpRequestMethod = (httpReqTypeComboBox.Text.CompareTo("POST") == 0) ? HttpReqMethod.POST : HttpReqMethod.GET;
                 m_currentTestCase.ExpectedResult = getExpectedResult();
                 m_currentTestCase.SendNonce = includeNonceCheckBox.Checked;
 
@@ -135,10 +137,10 @@ namespace WelveVik
                 m_currentTestCase.CrlLifetimeCheck = crlLifetimeCheckBox.Checked;
                 m_currentTestCase.CrlLifetimeMoreThan = (crlLifetimeMoreLessComboBox.SelectedIndex != 0);
                 m_currentTestCase.CrlUseNextCrlPublishDate = crlUseNextCrlPublishDateCheckBox.Checked;
-                // This combo's order differs from intervalTypeComboBox: index 0 is Seconds, 1 is
-                // Days, and any other index, including -1, is Hours.
-                m_currentTestCase.CrlLifetimeUnits = (crlLifetimeIntervalComboBox.SelectedIndex == 0) ? IntervalType.Seconds : 
-                                                     ((crlLifetimeIntervalComboBox.SelectedIndex == 1) ? IntervalType.Days : IntervalType.Hours);  
+                // This combo's order differs from intervalTypeComboBox: index 0 is Days, 1 is
+                // Hours, and any other index, including -1, is Minutes.
+                m_currentTestCase.CrlLifetimeUnits = (crlLifetimeIntervalComboBox.SelectedIndex == 0) ? IntervalType.DAYS : 
+                                                     ((crlLifetimeIntervalComboBox.SelectedIndex == 1) ? IntervalType.HOURS : IntervalType.MINUTES);  
                 m_currentTestCase.CrlLifetimeValue = Decimal.ToInt64(crlLifetimeNumeric.Value); 
                 m_currentTestCase.CrlDownloadedWithinCheck = crlDownloadedInCheckBox.Checked;
                 m_currentTestCase.CrlDownloadedMilliSecs = Decimal.ToInt64(crlDownloadedInNumeric.Value);
@@ -149,11 +151,11 @@ namespace WelveVik
               
                 
                 m_currentTestCase.CrlVerifySignature = crlVerifyCheckBox.Checked;
-                // Only index 0 expects the certificate check to pass; every other index expects it
-                // to fail.
+                // Only index 0 ("OK") expects the certificate to be good; every other index expects
+                // it to be revoked.
                 m_currentTestCase.CrlCheckCertExpectedStatus = (crlCheckCertStatusComboBox.SelectedIndex == 0) ? 
-                ExpectedResults.TestPasses : 
-                ExpectedResults.TestFails;
+                ExpectedResults.SUCCESS_GOOD : 
+                ExpectedResults.SUCCESS_REVOKED;
             }
 
             save();
@@ -190,12 +192,12 @@ namespace WelveVik
         /// </summary>
         public string SubjectName(X509Certificate cert)
         {
-            ArrayList attributeNames = cert.SubjectDN.GetOids();
+            IList attributeNames = cert.SubjectDN.GetOidList();
             foreach (DerObjectIdentifier oid in attributeNames)
             {
                 if (oid.Id.CompareTo(X509Name.CN.Id) == 0)
                 {
-                    return (string) ((ArrayList) cert.SubjectDN.GetValues(oid))[0];
+                    return (string) cert.SubjectDN.GetValueList(oid)[0];
                 }
             }
             return cert.SubjectDN.ToString(true, X509Name.DefaultSymbols);
@@ -301,7 +303,7 @@ namespace WelveVik
             {
                 X509Certificate issuer = getIssuer(cert, true);
 
-                if (m_currentTestCase.TestCaseType == TestCaseType.OCSP_TEST)
+                if (m_currentTestCase.TestCaseType == TestCaseType.OCSP)
                 {
                     if (issuer != null)
                         populateCertDetails(cert, issuer);
@@ -410,12 +412,12 @@ namespace WelveVik
             summaryPanelLabel.Text = panelText;
             foreach (TestCaseSettings child in m_settings.TestCases)
             {
-                if (child.TestCaseType == TestCaseType.CRL_TEST && crl)
+                if (child.TestCaseType == TestCaseType.CRL && crl)
                 {
                     testCaseSummaryListBox.Items.Add(child.TestCaseName);
                 }
 
-                if (child.TestCaseType == TestCaseType.OCSP_TEST && !crl)
+                if (child.TestCaseType == TestCaseType.OCSP && !crl)
                 {
                     testCaseSummaryListBox.Items.Add(child.TestCaseName);
                 }
@@ -814,7 +816,7 @@ namespace WelveVik
             {
                 if (tc.Enabled)
                 {
-                    if ((tc.TestCaseType == TestCaseType.OCSP_TEST && tc.UseProxy) || (tc.TestCaseType == TestCaseType.CRL_TEST && tc.CrlUseProxy))
+                    if ((tc.TestCaseType == TestCaseType.OCSP && tc.UseProxy) || (tc.TestCaseType == TestCaseType.CRL && tc.CrlUseProxy))
                     {
                         if (m_settings.ProxySettings == null)
                             throw new Exception("Test case " + tc.TestCaseName + " has been set to use a proxy but the proxy server details have not yet been set.  Either set the proxy server details or uncheck the 'Use Proxy' option for this test case");

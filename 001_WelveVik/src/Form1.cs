@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Threading;
 using OCSPMonDataLib.Config;
 using OCSPMonDataLib.Log;
-using OCSPMonDataLib.Common;
 
 namespace WelveVik
 {
@@ -229,6 +228,14 @@ namespace WelveVik
         private TreeNode ocspRootNode = null;
         private TreeNode crlRootNode = null;
         bool FREE_VERSION = true;
+        private const int OCSP_TAB_INDEX = 0;
+        private const int CRL_TAB_INDEX = 1;
+        private const int RESULT_TAB_INDEX = 3;
+        private const int PASS_IMAGE_INDEX = 0;
+        private const int FAIL_IMAGE_INDEX = 1;
+        private const int UNKNOWN_IMAGE_INDEX = 2;
+        private const int OCSP_IMAGE_INDEX = 3;
+        private const int CRL_IMAGE_INDEX = 4;
 
         public Form1()
 		{
@@ -537,7 +544,7 @@ namespace WelveVik
                     this.crlSizeNumeric.Value = this.m_currentTestCase.CrlSizeKiloBytes;
                     this.crlCheckCertCheckBox.Checked = this.m_currentTestCase.CrlCheckCert;
                     // GOOD is index 0, and any other expected status shows as index 1.
-                    this.crlCheckCertStatusComboBox.SelectedIndex = (ExpectedResults.GOOD == this.m_currentTestCase.CrlCheckCertExpectedStatus ? 0 : 1);
+                    this.crlCheckCertStatusComboBox.SelectedIndex = (ExpectedResults.SUCCESS_GOOD == this.m_currentTestCase.CrlCheckCertExpectedStatus ? 0 : 1);
 
                     // The results list is set up only for a real test case.
                     this.setListView();
