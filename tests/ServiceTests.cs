@@ -89,10 +89,14 @@ namespace Security.Tests
 					Assert.Contains("Monitor " + id + " (Running)", File.ReadAllText(page));
 					Assert.True(File.Exists(Path.Combine(Path.GetDirectoryName(page), "web20.css")));
 
+					// The service notices the change by the file's write time.
+					System.Threading.Thread.Sleep(1100);
 					settings.GetTestCase("crl-" + id).Enabled = true;
 					settings.save();
-					Assert.True(TestPki.WaitFor(() => lastEntry("crl-" + id) != null, 20));
+					Assert.True(TestPki.WaitFor(() => lastEntry("crl-" + id) != null, 20), "crl entry " + id);
 					Assert.True(lastEntry("crl-" + id).TestPassed, lastEntry("crl-" + id).Message);
+					// Stopping aborts the tester threads, so the reloaded OCSP case's run is let finish first.
+					Assert.True(TestPki.WaitFor(() => new DataLog().getEntries("ocsp-" + id, DateTime.UtcNow.AddHours(-1), DateTime.UtcNow.AddMinutes(1)).Count == 2, 20), "second ocsp " + id);
 				}
 				finally
 				{

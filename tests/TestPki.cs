@@ -23,6 +23,12 @@ namespace Security.Tests
 	/// </summary>
 	static class TestPki
 	{
+		/// <summary>
+		/// Settings loads and forms create WinForms controls on the test's pool thread. Left on, the
+		/// WinForms synchronization context they install there catches Mono's HTTP continuations
+		/// later run on that thread, and requests hang.
+		/// </summary>
+		public static readonly bool NoFormsContext = !(System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = false);
 		public static readonly string Dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "security-tests-" + Guid.NewGuid().ToString("N"))).FullName;
 		public static readonly AsymmetricCipherKeyPair RootKey = newKey(), CaKey = newKey(), LeafKey = newKey();
 		public static readonly X509Certificate Root = Issue(null, RootKey, "CN=Test Root", RootKey.Public, 1, true, null);
@@ -118,7 +124,10 @@ namespace Security.Tests
 					s_served.TryGetValue(ctx.Request.Url.AbsolutePath.TrimStart('/'), out data);
 				ctx.Response.StatusCode = data == null ? 404 : 200;
 				if (data != null)
+				{
+					ctx.Response.ContentLength64 = data.Length;
 					ctx.Response.OutputStream.Write(data, 0, data.Length);
+				}
 				ctx.Response.Close();
 			}
 		}

@@ -474,7 +474,7 @@ namespace WelveVik
 				}
 				else if (crlUriTextBox.Text.ToUpper().StartsWith("FILE"))
 				{
-					crl = CRLUtils.GetCrlFromFile(crlUriTextBox.Text.Replace(@"file:///", "").Replace(@"file://", ""));
+					crl = CRLUtils.GetCrlFromFile(new Uri(crlUriTextBox.Text).LocalPath);
 				} 
 				else
                 {

@@ -1954,7 +1954,6 @@ namespace WelveVik
             emailOnErrorCheckBox.Text = "Send an Email";
             emailOnErrorCheckBox.UseVisualStyleBackColor = true;
             emailOnErrorCheckBox.CheckedChanged += emailOnErrorCheckBox_CheckedChanged;
-            emailOnErrorCheckBox.Click += emailOnErrorCheckBox_CheckedChanged;
             // 
             // sendEveryCheckBox
             // 
