@@ -358,6 +358,29 @@ namespace Security.Tests
 		}
 
 		[Fact]
+		public void ServerMenuStartsAndStopsTheServiceUnderMonoService()
+		{
+			TestPki.KeepSettingsFile(() =>
+			{
+				writeSettings();
+				Environment.SetEnvironmentVariable("OCSPMONITOR_SERVICE_EXE", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ElreRel.exe"));
+				using (Form1 form = open())
+				{
+					ToolStripStatusLabel status = field<ToolStripStatusLabel>(form, "toolStripServerStatus");
+					Assert.Equal("Server Stopped - Not Monitoring", status.Text);
+
+					Assert.IsType<WaitForm>(Assert.Single(drive(() => call(form, "startToolStripMenuItem_Click", null, EventArgs.Empty), wait => { })));
+					Assert.Equal("Server Running - Monitoring", status.Text);
+					int pid = int.Parse(File.ReadAllText("/tmp/ocspmonitor.lock"));
+
+					drive(() => call(form, "stopToolStripMenuItem_Click", null, EventArgs.Empty), wait => { });
+					Assert.Equal("Server Stopped - Not Monitoring", status.Text);
+					Assert.True(System.Diagnostics.Process.GetProcesses().All(p => p.Id != pid));
+				}
+			});
+		}
+
+		[Fact]
 		public void TestDownloadFetchesTheCrlFromAFileOrHttpAndRefusesOtherSchemes()
 		{
 			byte[] crl = TestPki.Crl(DateTime.UtcNow.AddDays(7), TestPki.CaKey).GetEncoded();

@@ -23,6 +23,19 @@ namespace WelveVik
             set { messageLabel.Text = value; }
         }
 
+        /// <summary>
+        /// Hiding a modal window ends its ShowDialog on Windows but not under Mono, so the hidden
+        /// window ends it through its DialogResult.
+        /// </summary>
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            base.OnVisibleChanged(e);
+            if (!Visible && Modal)
+            {
+                DialogResult = DialogResult.OK;
+            }
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (disposing && components != null)
