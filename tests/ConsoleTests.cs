@@ -8,6 +8,7 @@ using OCSPMonDataLib.Config;
 using OCSPMonDataLib.Log;
 using WelveVik;
 using Xunit;
+using static Security.Tests.FormDriver;
 
 namespace Security.Tests
 {
@@ -29,14 +30,9 @@ namespace Security.Tests
 			return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
 		}
 
-		private static T control<T>(Form form, string name) where T : Control
-		{
-			return (T)form.Controls.Find(name, true)[0];
-		}
-
 		private static Action<Form> type(string name, string text)
 		{
-			return f => control<Control>(f, name).Text = text;
+			return f => Find<Control>(f, name).Text = text;
 		}
 
 		private static Action<Form> answer(string name, string text)
@@ -47,45 +43,6 @@ namespace Security.Tests
 		private static void ok(Form f)
 		{
 			((Button)f.AcceptButton).PerformClick();
-		}
-
-		/// <summary>
-		/// Runs a call that opens modal dialogs and answers them in turn: each new dialog gets the
-		/// next step. Returns the dialogs that opened.
-		/// </summary>
-		private static List<Form> drive(Action call, params Action<Form>[] steps)
-		{
-			List<Form> seen = new List<Form>();
-			Timer timer = new Timer { Interval = 100 };
-			timer.Tick += (s, e) =>
-			{
-				Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Modal && !seen.Contains(f));
-				if (dialog == null)
-					return;
-				seen.Add(dialog);
-				try
-				{
-					if (seen.Count <= steps.Length)
-						steps[seen.Count - 1](dialog);
-					else
-						dialog.Close();
-				}
-				catch (Exception)
-				{
-					dialog.Close();
-					throw;
-				}
-			};
-			timer.Start();
-			try
-			{
-				call();
-			}
-			finally
-			{
-				timer.Dispose();
-			}
-			return seen;
 		}
 
 		private static Form1 open()
@@ -156,11 +113,11 @@ namespace Security.Tests
 				string issuerFile = TestPki.WriteFile("ca-" + Guid.NewGuid() + ".cer", TestPki.Ca.GetEncoded());
 				using (Form1 form = open())
 				{
-					drive(() => call(form, "newURLToolStripButton_Click", null, EventArgs.Empty), answer("nameTextBox", "ocsp case"));
+					Drive(() => call(form, "newURLToolStripButton_Click", null, EventArgs.Empty), answer("nameTextBox", "ocsp case"));
 					field<TextBox>(form, "urlTextBox").Text = "http://127.0.0.1:8888";
 					field<ComboBox>(form, "httpReqTypeComboBox").Text = "GET";
 					object issuer = null;
-					drive(() => issuer = call(form, "getIssuer", TestPki.Good, true), f => { call(f, "loadCertificate", issuerFile); ok(f); });
+					Drive(() => issuer = call(form, "getIssuer", TestPki.Good, true), f => { call(f, "loadCertificate", issuerFile); ok(f); });
 					call(form, "populateCertDetails", TestPki.Good, issuer);
 					field<ComboBox>(form, "expectedResultComboBox").SelectedIndex = 7;
 					field<CheckBox>(form, "includeNonceCheckBox").Checked = true;
@@ -168,7 +125,7 @@ namespace Security.Tests
 					field<ComboBox>(form, "intervalTypeComboBox").SelectedIndex = 0;
 					call(form, "apply");
 
-					drive(() => call(form, "newURLToolStripButton_Click", null, EventArgs.Empty), f => { control<RadioButton>(f, "crlRadioButton").Checked = true; answer("nameTextBox", "crl case")(f); });
+					Drive(() => call(form, "newURLToolStripButton_Click", null, EventArgs.Empty), f => { Find<RadioButton>(f, "crlRadioButton").Checked = true; answer("nameTextBox", "crl case")(f); });
 					field<TextBox>(form, "crlUriTextBox").Text = "file:///tmp/ca.crl";
 					field<ComboBox>(form, "crlLifetimeIntervalComboBox").SelectedIndex = 1;
 					field<NumericUpDown>(form, "crlLifetimeNumeric").Value = 12;
@@ -178,7 +135,7 @@ namespace Security.Tests
 					field<ComboBox>(form, "intervalTypeComboBox").SelectedIndex = 3;
 					call(form, "apply");
 
-					List<Form> refused = drive(() => call(form, "newURLToolStripButton_Click", null, EventArgs.Empty));
+					List<Form> refused = Drive(() => call(form, "newURLToolStripButton_Click", null, EventArgs.Empty));
 					Assert.IsNotType<NewTestCaseForm>(Assert.Single(refused));
 				}
 
@@ -248,12 +205,12 @@ namespace Security.Tests
 				dialog.Show();
 				foreach (string name in new[] { "", "  ", "taken" })
 				{
-					control<TextBox>(dialog, "nameTextBox").Text = name;
+					Find<TextBox>(dialog, "nameTextBox").Text = name;
 					ok(dialog);
 					Assert.Equal(DialogResult.None, dialog.DialogResult);
-					Assert.NotEqual("", control<Label>(dialog, "errorLabel").Text);
+					Assert.NotEqual("", Find<Label>(dialog, "errorLabel").Text);
 				}
-				control<TextBox>(dialog, "nameTextBox").Text = "free";
+				Find<TextBox>(dialog, "nameTextBox").Text = "free";
 				ok(dialog);
 				Assert.Equal(DialogResult.OK, dialog.DialogResult);
 				dialog.Dispose();
@@ -271,7 +228,7 @@ namespace Security.Tests
 				using (Form1 form = open())
 				{
 					select(form, first);
-					drive(() => call(form, "renameTestCase"), answer("nameTextBox", renamed));
+					Drive(() => call(form, "renameTestCase"), answer("nameTextBox", renamed));
 					Assert.NotNull(saved().GetTestCase(renamed));
 					Assert.Single(new DataLog().getEntries(renamed, DateTime.UtcNow.AddHours(-1), DateTime.UtcNow.AddMinutes(1)));
 
@@ -279,10 +236,10 @@ namespace Security.Tests
 					Assert.False(saved().GetTestCase(renamed).Enabled);
 
 					select(form, "second");
-					drive(() => call(form, "deleteTestCase"), ok);
+					Drive(() => call(form, "deleteTestCase"), ok);
 					Assert.Null(saved().GetTestCase("second"));
 
-					drive(() => call(form, "newToolStripMenuItem_Click", null, EventArgs.Empty), ok);
+					Drive(() => call(form, "newToolStripMenuItem_Click", null, EventArgs.Empty), ok);
 					Assert.Empty(field<TreeView>(form, "testCaseTreeView").Nodes);
 					call(form, "saveToolStripMenuItem_Click", null, EventArgs.Empty);
 					Assert.Empty(saved().TestCases);
@@ -300,14 +257,14 @@ namespace Security.Tests
 				using (Form1 form = open())
 				{
 					select(form, "actions");
-					drive(() => call(form, "setEmailServerSettings"), f => { type("mailServerTextBox", "127.0.0.1")(f); control<NumericUpDown>(f, "portNumeric").Value = 2525; type("passwordTextBox", "mail secret")(f); ok(f); });
-					drive(() => call(form, "setProxySettings"), f => { type("proxyServerTextBox", "proxy.example")(f); control<CheckBox>(f, "authenticationRequiredCheckBox").Checked = true; type("usernameTextBox", "proxy user")(f); ok(f); });
-					drive(() => call(form, "setWebPageSettings"), f => { control<CheckBox>(f, "publishCheckBox").Checked = true; type("localFilenameTextBox", "/tmp/summary.html")(f); ok(f); });
-					drive(() => call(form, "setGlobalSettings"), f => { control<NumericUpDown>(f, "timeSkewNumeric").Value = 45; ok(f); });
-					drive(() => call(form, "loggingSettingsToolStripMenuItem_Click", null, EventArgs.Empty), f => { control<RadioButton>(f, "noneRadioButton").Checked = true; ok(f); });
-					drive(() => call(form, "emailRecipientsButton_Click", null, EventArgs.Empty), f => { type("addressTextBox", "ops@mail.example")(f); control<Button>(f, "addButton").PerformClick(); ok(f); });
-					drive(() => call(form, "appSettingsButton_Click", null, EventArgs.Empty), f => { type("appPathTextBox", "/bin/true")(f); ok(f); });
-					drive(() => call(form, "eventSettingsButton_Click", null, EventArgs.Empty), f => { control<NumericUpDown>(f, "eventIdNumeric").Value = 777; ok(f); });
+					Drive(() => call(form, "setEmailServerSettings"), f => { type("mailServerTextBox", "127.0.0.1")(f); Find<NumericUpDown>(f, "portNumeric").Value = 2525; type("passwordTextBox", "mail secret")(f); ok(f); });
+					Drive(() => call(form, "setProxySettings"), f => { type("proxyServerTextBox", "proxy.example")(f); Find<CheckBox>(f, "authenticationRequiredCheckBox").Checked = true; type("usernameTextBox", "proxy user")(f); ok(f); });
+					Drive(() => call(form, "setWebPageSettings"), f => { Find<CheckBox>(f, "publishCheckBox").Checked = true; type("localFilenameTextBox", "/tmp/summary.html")(f); ok(f); });
+					Drive(() => call(form, "setGlobalSettings"), f => { Find<NumericUpDown>(f, "timeSkewNumeric").Value = 45; ok(f); });
+					Drive(() => call(form, "loggingSettingsToolStripMenuItem_Click", null, EventArgs.Empty), f => { Find<RadioButton>(f, "noneRadioButton").Checked = true; ok(f); });
+					Drive(() => call(form, "emailRecipientsButton_Click", null, EventArgs.Empty), f => { type("addressTextBox", "ops@mail.example")(f); Find<Button>(f, "addButton").PerformClick(); ok(f); });
+					Drive(() => call(form, "appSettingsButton_Click", null, EventArgs.Empty), f => { type("appPathTextBox", "/bin/true")(f); ok(f); });
+					Drive(() => call(form, "eventSettingsButton_Click", null, EventArgs.Empty), f => { Find<NumericUpDown>(f, "eventIdNumeric").Value = 777; ok(f); });
 				}
 
 				ConfigSettings settings = saved();
@@ -343,14 +300,14 @@ namespace Security.Tests
 					Assert.Equal(1, node(form, name).ImageIndex);
 
 					tc.DataListView.Items[0].Selected = true;
-					List<Form> details = drive(() => call(form, "resultsListView_DoubleClick", null, EventArgs.Empty), f =>
+					List<Form> details = Drive(() => call(form, "resultsListView_DoubleClick", null, EventArgs.Empty), f =>
 					{
-						Assert.Equal("refused", control<TextBox>(f, "errorsTextBox").Text);
+						Assert.Equal("refused", Find<TextBox>(f, "errorsTextBox").Text);
 						f.Close();
 					});
 					Assert.IsType<OcspLogDetailsForm>(Assert.Single(details));
 
-					drive(() => call(form, "clearButton_Click", null, EventArgs.Empty), ok);
+					Drive(() => call(form, "clearButton_Click", null, EventArgs.Empty), ok);
 					Assert.Empty(tc.DataListView.Items);
 					Assert.Empty(new DataLog().getEntries(name, DateTime.UtcNow.AddHours(-1), DateTime.UtcNow.AddMinutes(1)));
 				}
@@ -369,11 +326,11 @@ namespace Security.Tests
 					ToolStripStatusLabel status = field<ToolStripStatusLabel>(form, "toolStripServerStatus");
 					Assert.Equal("Server Stopped - Not Monitoring", status.Text);
 
-					Assert.IsType<WaitForm>(Assert.Single(drive(() => call(form, "startToolStripMenuItem_Click", null, EventArgs.Empty), wait => { })));
+					Assert.IsType<WaitForm>(Assert.Single(Drive(() => call(form, "startToolStripMenuItem_Click", null, EventArgs.Empty), wait => { })));
 					Assert.Equal("Server Running - Monitoring", status.Text);
 					int pid = int.Parse(File.ReadAllText("/tmp/ocspmonitor.lock"));
 
-					drive(() => call(form, "stopToolStripMenuItem_Click", null, EventArgs.Empty), wait => { });
+					Drive(() => call(form, "stopToolStripMenuItem_Click", null, EventArgs.Empty), wait => { });
 					Assert.Equal("Server Stopped - Not Monitoring", status.Text);
 					Assert.True(System.Diagnostics.Process.GetProcesses().All(p => p.Id != pid));
 				}
@@ -392,13 +349,13 @@ namespace Security.Tests
 				{
 					File.Delete(downloaded);
 					uri.Text = source;
-					drive(() => call(form, "TestDownloadButton_Click", null, EventArgs.Empty));
+					Drive(() => call(form, "TestDownloadButton_Click", null, EventArgs.Empty));
 					Assert.Equal(crl, File.ReadAllBytes(downloaded));
 				}
 
 				File.Delete(downloaded);
 				uri.Text = "ftp://127.0.0.1/ca.crl";
-				Assert.Single(drive(() => call(form, "TestDownloadButton_Click", null, EventArgs.Empty)));
+				Assert.Single(Drive(() => call(form, "TestDownloadButton_Click", null, EventArgs.Empty)));
 				Assert.False(File.Exists(downloaded));
 			}
 		}

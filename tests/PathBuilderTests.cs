@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using System.Windows.Forms;
 using VisualPathBuilderLib;
 using VisualPathBuilderLib.Results;
 using Org.BouncyCastle.X509;
@@ -30,6 +32,25 @@ namespace Security.Tests
 			PathBuildError error = (PathBuildError)Assert.Single(path.Result.Errors);
 			Assert.Equal("The issuer of this certificate could not be found", error.ErrorMsg);
 			Assert.Equal(TestPki.Good, error.ErrorCert.BCCertificate);
+		}
+
+		[Fact]
+		public void PathWindowShowsTheRootOnTopAndAnUndiscoveredCardForAMissingRoot()
+		{
+			PathBuilder builder = new PathBuilder();
+			builder.AddCACertificate(TestPki.Ca);
+			CertPath path = builder.GetPath(TestPki.Good);
+
+			string[] cards = null;
+			FormDriver.Drive(path.Display, window =>
+			{
+				cards = window.Controls.Find("drawingPanel", true)[0].Controls.Cast<Control>().SelectMany(panel => panel.Controls.Cast<Control>())
+					.Where(c => c.Name.StartsWith("certificatePanelSubjectLabel")).OrderBy(c => c.Parent.Top).Select(c => c.Text).ToArray();
+				window.Close();
+			});
+			Assert.Equal(3, cards.Length);
+			Assert.StartsWith("Could not discover this issuer certificate", cards[0]);
+			Assert.Equal(new[] { "Test CA", "Good" }, cards.Skip(1));
 		}
 
 		[Fact]
