@@ -36,7 +36,7 @@ namespace WelveVik
             }
 
             mailServerTextBox.Text = m_settings.MailServer;
-            portNumeric.Value = Math.Max(portNumeric.Minimum, Math.Min(portNumeric.Maximum, m_settings.MailServerPort));
+            portNumeric.Value = m_settings.MailServerPort;
             fromAddressTextBox.Text = m_settings.FromEmailAddress;
             useSslCheckBox.Checked = m_settings.UseSsl;
             credentialsRequiredCheckBox.Checked = m_settings.CredentialsRequired;

@@ -22,13 +22,10 @@ namespace WelveVik
             InitializeComponent();
         }
 
-        /// <summary>
-        /// A value outside 0..65535 is pulled into range.
-        /// </summary>
         public int EventId
         {
             get { return (int)eventIdNumeric.Value; }
-            set { eventIdNumeric.Value = Math.Max(eventIdNumeric.Minimum, Math.Min(eventIdNumeric.Maximum, value)); }
+            set { eventIdNumeric.Value = value; }
         }
 
         public string EventMsg

@@ -30,18 +30,9 @@ namespace WelveVik
                 m_settings = value;
                 if (m_settings != null)
                 {
-                    timeSkewNumeric.Value = clamp(timeSkewNumeric, m_settings.PermittedTimeSkew);
+                    timeSkewNumeric.Value = m_settings.PermittedTimeSkew;
                 }
             }
-        }
-
-        /// <summary>
-        /// A stored value outside the control's range would make NumericUpDown throw, so it is
-        /// pulled into range instead.
-        /// </summary>
-        private static decimal clamp(NumericUpDown numeric, int value)
-        {
-            return Math.Max(numeric.Minimum, Math.Min(numeric.Maximum, value));
         }
 
         private void okButton_Click(object sender, EventArgs e)

@@ -62,13 +62,10 @@ namespace WelveVik
             }
         }
 
-        /// <summary>
-        /// A value outside 1..1000 is pulled into range.
-        /// </summary>
         public int LogSizeMb
         {
             get { return (int)logSizeNumeric.Value; }
-            set { logSizeNumeric.Value = Math.Max(logSizeNumeric.Minimum, Math.Min(logSizeNumeric.Maximum, value)); }
+            set { logSizeNumeric.Value = value; }
         }
 
         protected override void Dispose(bool disposing)

@@ -36,7 +36,7 @@ namespace WelveVik
             }
 
             proxyServerTextBox.Text = m_settings.ProxyServer;
-            proxyPortNumeric.Value = Math.Max(proxyPortNumeric.Minimum, Math.Min(proxyPortNumeric.Maximum, m_settings.ProxyPort));
+            proxyPortNumeric.Value = m_settings.ProxyPort;
             proxyDomainTextBox.Text = m_settings.ProxyDomain;
             authenticationRequiredCheckBox.Checked = m_settings.AuthenticationRequired;
             usernameTextBox.Text = m_settings.Username;

@@ -36,7 +36,7 @@ namespace WelveVik
             }
 
             publishCheckBox.Checked = m_webSettings.Publish;
-            freqNumeric.Value = Math.Max(freqNumeric.Minimum, Math.Min(freqNumeric.Maximum, m_webSettings.FreqInSeconds));
+            freqNumeric.Value = m_webSettings.FreqInSeconds;
             pageTitleTextBox.Text = m_webSettings.PageTitle ?? "";
             if (m_webSettings.WebFilesLocation == FilesLocation.FTP)
             {
