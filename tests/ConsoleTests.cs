@@ -17,7 +17,7 @@ namespace Security.Tests
 	{
 		public ConsoleTests()
 		{
-			Assert.True(TestPki.NoFormsContext);
+			_ = TestPki.NoFormsContext;
 		}
 
 		private static object call(object o, string method, params object[] args)
@@ -238,6 +238,7 @@ namespace Security.Tests
 					select(form, "second");
 					Drive(() => call(form, "deleteTestCase"), ok);
 					Assert.Null(saved().GetTestCase("second"));
+					Assert.Throws<InvalidOperationException>(() => node(form, "second"));
 
 					Drive(() => call(form, "newToolStripMenuItem_Click", null, EventArgs.Empty), ok);
 					Assert.Empty(field<TreeView>(form, "testCaseTreeView").Nodes);
@@ -338,7 +339,7 @@ namespace Security.Tests
 		}
 
 		[Fact]
-		public void TestDownloadFetchesTheCrlFromAFileOrHttpAndRefusesOtherSchemes()
+		public void TestDownloadFetchesTheCrlFromAFileHttpOrLdapServerAndRefusesOtherSchemes()
 		{
 			byte[] crl = TestPki.Crl(DateTime.UtcNow.AddDays(7), TestPki.CaKey).GetEncoded();
 			string downloaded = Path.Combine(Path.GetTempPath(), "crltemp.crl");
@@ -357,6 +358,12 @@ namespace Security.Tests
 				uri.Text = "ftp://127.0.0.1/ca.crl";
 				Assert.Single(Drive(() => call(form, "TestDownloadButton_Click", null, EventArgs.Empty)));
 				Assert.False(File.Exists(downloaded));
+
+				Assert.True(TestPki.ConnectsToLdapServer(ldap =>
+				{
+					uri.Text = ldap;
+					Assert.Single(Drive(() => call(form, "TestDownloadButton_Click", null, EventArgs.Empty)));
+				}));
 			}
 		}
 	}

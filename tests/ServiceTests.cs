@@ -215,6 +215,7 @@ namespace Security.Tests
 			Assert.EndsWith("is NOT revoked.  Test case requires that this certificate is revoked", failure(tc => { tc.CrlCheckCert = true; tc.CrlCertificate = TestPki.Good; tc.CrlCheckCertExpectedStatus = ExpectedResults.SUCCESS_REVOKED; }));
 			Assert.Contains("is not valid", failure(tc => tc.CrlUri = "ftp://127.0.0.1/ca.crl"));
 			Assert.StartsWith("Unable to download the CRL referenced by", failure(tc => tc.CrlUri = "file:///nonexistent/" + Guid.NewGuid() + ".crl"));
+			Assert.True(TestPki.ConnectsToLdapServer(ldap => failure(tc => tc.CrlUri = ldap)));
 		}
 	}
 }

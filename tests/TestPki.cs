@@ -195,6 +195,39 @@ namespace Security.Tests
 			get { lock (s_mail) return s_mail.ToString(); }
 		}
 
+		/// <summary>
+		/// Gives the action an ldap:// URI naming a listener on 127.0.0.1 that reads the first request
+		/// and resets the connection, and tells whether the action connected to that server. (Mono's
+		/// LDAP client waits for ever on a connection closed without a reset.)
+		/// </summary>
+		public static bool ConnectsToLdapServer(Action<string> action)
+		{
+			TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+			listener.Start();
+			bool connected = false;
+			new Thread(() =>
+			{
+				try
+				{
+					TcpClient client = listener.AcceptTcpClient();
+					connected = true;
+					client.GetStream().Read(new byte[4096], 0, 4096);
+					client.Client.LingerState = new LingerOption(true, 0);
+					client.Close();
+				}
+				catch (Exception) { }
+			}) { IsBackground = true }.Start();
+			try
+			{
+				action("ldap://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/cn=Test CA,dc=example,dc=test");
+			}
+			finally
+			{
+				listener.Stop();
+			}
+			return connected;
+		}
+
 		public static bool WaitFor(Func<bool> condition, int seconds)
 		{
 			for (DateTime end = DateTime.UtcNow.AddSeconds(seconds); DateTime.UtcNow < end; Thread.Sleep(200))

@@ -497,7 +497,7 @@ namespace WelveVik
                     m_dataLog.clearDataLogs(m_currentTestCase.TestCaseName);
                     m_settings.TestCases.Remove(m_currentTestCase);
                     save();
-                    testCaseTreeView.Nodes.Remove(testCaseTreeView.SelectedNode);
+                    testCaseTreeView.SelectedNode.Remove();
                 }
             }
             catch (Exception e)

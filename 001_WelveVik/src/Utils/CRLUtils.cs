@@ -153,7 +153,7 @@ namespace WelveVik.Utils
                 else
                 {
                     uri = new Uri(crlLdapAddress);
-                    absoluteLdapUrl = "LDAP://" + uri.AbsolutePath.Replace("%20", " "); // convert %20 to " "
+                    absoluteLdapUrl = "LDAP://" + uri.Authority + uri.AbsolutePath.Replace("%20", " "); // convert %20 to " "
                 }
             }
             catch (Exception ex)

@@ -234,7 +234,7 @@ namespace ElreRel.CRLTestCases
                 try
                 {
                     Uri ldapUri = new Uri(m_testCase.CrlUri);
-                    retVal = "LDAP://" + ldapUri.AbsolutePath;
+                    retVal = "LDAP://" + ldapUri.Authority + ldapUri.AbsolutePath;
                     retVal = retVal.Replace("%20", " ");
                 }
                 catch (Exception e)
