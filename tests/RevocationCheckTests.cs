@@ -29,14 +29,28 @@ namespace Security.Tests
 			CertStatusCheck good = checker(CheckMechanism.OCSP, TestPki.Good);
 			good.OcspUrl = TestPki.OcspUrl;
 			good.IncludeNonce = true;
+			good.HttpReqMethod = "GET";
 			CheckResult result = good.GetStatus();
 			Assert.True(result.Success, result.ErrorMessage);
 			Assert.Equal(ResponseStatus.SUCCESSFUL, result.ResponseStatus);
 			Assert.Equal(RevocationStatus.GOOD, result.CertificateStatus);
 
+			// The responder leaves out nextUpdate, so the response's lifetime is zero.
 			CertStatusCheck revoked = checker(CheckMechanism.OCSP, TestPki.Revoked);
 			revoked.OcspUrl = TestPki.OcspUrl;
+			revoked.ResponseLifetimeCheck = true;
 			Assert.Equal(RevocationStatus.REVOKED, revoked.GetStatus().CertificateStatus);
+			revoked.ResponseLifetimeGreaterThan = true;
+			Assert.StartsWith("The lifetime of the OCSP response was not within the limits set of greater than 60 seconds", revoked.GetStatus().ErrorMessage);
+		}
+
+		[Fact]
+		public void CertificatePoliciesRefuseCertificatesWithProblems()
+		{
+			const int untrustedRoot = unchecked((int)0x800B0109);
+			Assert.False(new KRevocationChecker.OCSP.MyPolicy().CheckValidationResult(null, null, null, untrustedRoot));
+			Assert.False(new KRevocationChecker.CRL.MyPolicy().CheckValidationResult(null, null, null, untrustedRoot));
+			Assert.True(new KRevocationChecker.CRL.MyPolicy().CheckValidationResult(null, null, null, 0));
 		}
 
 		[Fact]
@@ -74,6 +88,17 @@ namespace Security.Tests
 			CertStatusCheck revoked = checker(CheckMechanism.CRL, TestPki.Revoked);
 			revoked.CrlFilenme = file;
 			Assert.Equal(RevocationStatus.REVOKED, revoked.GetStatus().CertificateStatus);
+
+			// A CRL without nextUpdate does not expire, read anew and from the file cache.
+			string lasting = crlFile(TestPki.Crl(null, TestPki.CaKey, TestPki.Revoked));
+			for (int i = 0; i < 2; i++)
+			{
+				CertStatusCheck check = checker(CheckMechanism.CRL, TestPki.Revoked);
+				check.CrlFilenme = lasting;
+				result = check.GetStatus();
+				Assert.True(result.Success, result.ErrorMessage);
+				Assert.Equal(RevocationStatus.REVOKED, result.CertificateStatus);
+			}
 		}
 
 		[Fact]
@@ -101,11 +126,30 @@ namespace Security.Tests
 			Assert.False(result.Success);
 			Assert.Equal("The signature on the CRL failed to verify.", result.ErrorMessage);
 
+			CertStatusCheck fromRoot = checker(CheckMechanism.CRL, TestPki.Good);
+			fromRoot.CertPath = new X509Certificate[] { TestPki.Good, TestPki.Ca, TestPki.Root };
+			fromRoot.CrlFilenme = crlFile(TestPki.Crl(DateTime.UtcNow.AddDays(7), TestPki.RootKey));
+			result = fromRoot.GetStatus();
+			Assert.False(result.Success);
+			Assert.StartsWith("The CRL issuer could not be found.", result.ErrorMessage);
+
 			CertStatusCheck missing = checker(CheckMechanism.CRL, TestPki.Good);
 			missing.CrlUrl = TestPki.Serve("none", null).Replace("none", Guid.NewGuid().ToString());
 			result = missing.GetStatus();
 			Assert.False(result.Success);
 			Assert.StartsWith("There was an error downloading the CRL from the url", result.ErrorMessage);
+		}
+
+		[Fact]
+		public void CrlFromTheDistributionPointsTriesEachInTurn()
+		{
+			string crlUrl = TestPki.Serve(Guid.NewGuid() + ".crl", null);
+			X509Certificate leaf = TestPki.Issue(TestPki.Ca, TestPki.CaKey, "CN=Cdp", TestPki.LeafKey.Public, 103, false, null,
+				"ldap://127.0.0.1/cn=Test%20CA", crlUrl.Replace(".crl", "-missing.crl"), crlUrl);
+			TestPki.Serve(new Uri(crlUrl).AbsolutePath.TrimStart('/'), TestPki.Crl(DateTime.UtcNow.AddDays(7), TestPki.CaKey, leaf).GetEncoded());
+			CheckResult result = checker(CheckMechanism.CRL, leaf).GetStatus();
+			Assert.True(result.Success, result.ErrorMessage);
+			Assert.Equal(RevocationStatus.REVOKED, result.CertificateStatus);
 		}
 
 		[Fact]

@@ -47,8 +47,8 @@ namespace Security.Tests
 			return gen.GenerateKeyPair();
 		}
 
-		/// <summary>Issues a certificate; issuer null makes it self-signed.</summary>
-		public static X509Certificate Issue(X509Certificate issuer, AsymmetricCipherKeyPair signer, string subject, AsymmetricKeyParameter publicKey, long serial, bool isCa, string aiaIssuerUrl)
+		/// <summary>Issues a certificate; issuer null makes it self-signed. Each CRL URL is a distribution point.</summary>
+		public static X509Certificate Issue(X509Certificate issuer, AsymmetricCipherKeyPair signer, string subject, AsymmetricKeyParameter publicKey, long serial, bool isCa, string aiaIssuerUrl, params string[] crlUrls)
 		{
 			X509V3CertificateGenerator gen = new X509V3CertificateGenerator();
 			gen.SetSerialNumber(BigInteger.ValueOf(serial));
@@ -64,17 +64,25 @@ namespace Security.Tests
 			if (aiaIssuerUrl != null)
 				gen.AddExtension(X509Extensions.AuthorityInfoAccess, false, new AuthorityInformationAccess(
 					new AccessDescription(AccessDescription.IdADCAIssuers, new GeneralName(GeneralName.UniformResourceIdentifier, aiaIssuerUrl))));
+			if (crlUrls.Length > 0)
+				gen.AddExtension(X509Extensions.CrlDistributionPoints, false, new CrlDistPoint(Array.ConvertAll(crlUrls, url => new DistributionPoint(
+					new DistributionPointName(new GeneralNames(new GeneralName(GeneralName.UniformResourceIdentifier, url))), null, null))));
 			return gen.Generate(new Asn1SignatureFactory("SHA256WithRSA", signer.Private));
 		}
 
-		/// <summary>A CRL from the CA (or from another key) that revokes the given certificates.</summary>
-		public static X509Crl Crl(DateTime nextUpdate, AsymmetricCipherKeyPair signer, params X509Certificate[] revoked)
+		/// <summary>
+		/// A CRL from the CA (from the root when the root's key signs it, or from another key) that
+		/// revokes the given certificates; no nextUpdate leaves that field out.
+		/// </summary>
+		public static X509Crl Crl(DateTime? nextUpdate, AsymmetricCipherKeyPair signer, params X509Certificate[] revoked)
 		{
+			bool root = signer == RootKey;
 			X509V2CrlGenerator gen = new X509V2CrlGenerator();
-			gen.SetIssuerDN(Ca.SubjectDN);
-			gen.SetThisUpdate(nextUpdate < DateTime.UtcNow ? nextUpdate.AddDays(-1) : DateTime.UtcNow.AddHours(-1));
-			gen.SetNextUpdate(nextUpdate);
-			gen.AddExtension(X509Extensions.AuthorityKeyIdentifier, false, new AuthorityKeyIdentifierStructure(CaKey.Public));
+			gen.SetIssuerDN(root ? Root.SubjectDN : Ca.SubjectDN);
+			gen.SetThisUpdate(nextUpdate < DateTime.UtcNow ? nextUpdate.Value.AddDays(-1) : DateTime.UtcNow.AddHours(-1));
+			if (nextUpdate != null)
+				gen.SetNextUpdate(nextUpdate.Value);
+			gen.AddExtension(X509Extensions.AuthorityKeyIdentifier, false, new AuthorityKeyIdentifierStructure(root ? RootKey.Public : CaKey.Public));
 			foreach (X509Certificate cert in revoked)
 				gen.AddCrlEntry(cert.SerialNumber, DateTime.UtcNow.AddHours(-1), CrlReason.KeyCompromise);
 			return gen.Generate(new Asn1SignatureFactory("SHA256WithRSA", signer.Private));

@@ -269,7 +269,7 @@ namespace KRevocationChecker.CRL
                 data = downloadData(url);
                 EventLog.Write("[TIMESTAMP] Completed download of CRL from URL", LogId);
             }
-            catch (WebException e)
+            catch (Exception e)
             {
                 EventLog.Write("There was an error downloading the CRL from the url.  Exception: " + e.Message, LogId);
                 m_errorMessage = "There was an error downloading the CRL from the url: " + url;
@@ -303,7 +303,7 @@ namespace KRevocationChecker.CRL
         {
             foreach (CRLFileCacheEntry entry in m_fileCache)
             {
-                if (entry.DnAddress.Equivalent(dnName))
+                if (entry.DnAddress != null && entry.DnAddress.Equivalent(dnName))
                 {
                     X509Crl crl = getCrlFromFilename(entry.CacheFilename);
                     crl = checkCrlFromFileCacheIsTimeValid(crl, entry);
@@ -316,6 +316,8 @@ namespace KRevocationChecker.CRL
             }
 
             X509Crl newCrl = getCrlFromDnAddress(dnName);
+            if (newCrl == null)
+                return null;
             addToFileCache(newCrl, CRLCacheEntry.CRL_LOCATION_DIRECTORY, dnName, null, null);
             addToMemoryCache(newCrl, CRLCacheEntry.CRL_LOCATION_DIRECTORY, dnName, null, null);
 
@@ -324,7 +326,7 @@ namespace KRevocationChecker.CRL
             return newCrl;
         }
 
-        //Returns null if the file could not be saved to disk
+        //Returns null if the file was saved, else the error
         public string saveDataAsBinary(byte[] data, string filename)
         {
             try
@@ -350,11 +352,12 @@ namespace KRevocationChecker.CRL
             byte[] bytes = crl.GetEncoded();
 
             string diskFilename = getRandomFilename();
-            saveDataAsBinary(bytes, diskFilename);
+            if (saveDataAsBinary(bytes, diskFilename) != null)
+                return;
 
 
             CRLFileCacheEntry entry = new CRLFileCacheEntry();
-            entry.CrlLocation = CRLCacheEntry.CRL_LOCATION_DIRECTORY;
+            entry.CrlLocation = location;
             entry.CacheFilename = diskFilename;
             entry.DnAddress = dnAddress;
             entry.Url = url;
@@ -451,10 +454,11 @@ namespace KRevocationChecker.CRL
                 EventLog.Write("Loading file cache", LogId);
                 try
                 {
-                    FileStream fs = new FileStream(fileCacheFilename, FileMode.Open, FileAccess.Read);
-                    XmlSerializer mySerializer = new XmlSerializer(typeof(ArrayList), new Type[] { typeof(CRLFileCacheEntry), typeof(CRLCacheEntry) });
-                    m_fileCache = (ArrayList)mySerializer.Deserialize(fs);
-                    fs.Close();
+                    using (FileStream fs = new FileStream(fileCacheFilename, FileMode.Open, FileAccess.Read))
+                    {
+                        XmlSerializer mySerializer = new XmlSerializer(typeof(ArrayList), new Type[] { typeof(CRLFileCacheEntry), typeof(CRLCacheEntry) });
+                        m_fileCache = (ArrayList)mySerializer.Deserialize(fs);
+                    }
                 }
                 catch (Exception)
                 {
@@ -471,11 +475,11 @@ namespace KRevocationChecker.CRL
             try
             {
                 EventLog.Write("Saving file cache", LogId);
-                FileStream fs = new FileStream(fileCacheFilename, FileMode.Create, FileAccess.Write);
-                XmlSerializer mySerializer = new XmlSerializer(typeof(ArrayList), new Type[] { typeof(CRLFileCacheEntry), typeof(CRLCacheEntry) });
-                mySerializer.Serialize(fs, m_fileCache);
-
-                fs.Close();
+                using (FileStream fs = new FileStream(fileCacheFilename, FileMode.Create, FileAccess.Write))
+                {
+                    XmlSerializer mySerializer = new XmlSerializer(typeof(ArrayList), new Type[] { typeof(CRLFileCacheEntry), typeof(CRLCacheEntry) });
+                    mySerializer.Serialize(fs, m_fileCache);
+                }
             }
             catch (Exception)
             {
@@ -506,7 +510,9 @@ namespace KRevocationChecker.CRL
                     if (crl == null)
                     {
                         EventLog.Write("CRL not in memory cache.  Checking file cache...", LogId);
-                        return getUrlFromFileCache(name.Name.ToString());
+                        crl = getUrlFromFileCache(name.Name.ToString());
+                        if (crl != null)
+                            return crl;
                     }
                     else
                     {
@@ -551,20 +557,22 @@ namespace KRevocationChecker.CRL
             }
 
 
+            // The names of every distribution point, so that each one can be tried in turn.
+            ArrayList names = new ArrayList();
             foreach (DistributionPoint pt2 in pts)
             {
                 GeneralNames gnames = GeneralNames.GetInstance(pt2.DistributionPointName.Name);
                 GeneralName[] n = gnames.GetNames();
-                return n;
+                names.AddRange(n);
             }
-            return null;
+            return (GeneralName[])names.ToArray(typeof(GeneralName));
         }
 
 
         private bool crlIsTimeValid(X509Crl crl)
         {
             DateTime thisUpdate = crl.ThisUpdate;
-            DateTime nextUpdate = crl.NextUpdate.Value;
+            DateTime nextUpdate = crl.NextUpdate == null ? DateTime.MaxValue : crl.NextUpdate.Value;
             DateTime now = DateTime.UtcNow;
             if (thisUpdate.CompareTo(now) < 0 && nextUpdate.CompareTo(now) > 0)
             {

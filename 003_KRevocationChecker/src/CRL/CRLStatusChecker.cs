@@ -16,7 +16,8 @@ namespace KRevocationChecker.CRL
 {
     /// <summary>
     /// Checks revocation of CertPath[0] against a single CRL. The CRL must be unexpired and signed
-    /// by a later certificate in CertPath before its revocation entries are consulted.
+    /// by the later certificate in CertPath that issued CertPath[0] before its revocation entries
+    /// are consulted.
     /// </summary>
     internal class CRLStatusChecker : StatusCheckerBase
     {
@@ -124,10 +125,10 @@ namespace KRevocationChecker.CRL
             }
 
             //Validate the CRL is still valid - at this time
-            if (crl.NextUpdate.Value.CompareTo(DateTime.UtcNow) < 0)
+            if (crl.NextUpdate != null && crl.NextUpdate.Value.CompareTo(DateTime.UtcNow) < 0)
             {
                 // The CRL is rejected once NextUpdate is in the past. A CRL with no NextUpdate
-                // makes .Value throw here, outside any catch.
+                // does not expire.
                 KRevocationChecker.Log.EventLog.Write("CRL obtained was not valid.  It Expired " + crl.NextUpdate.Value.ToUniversalTime().ToShortDateString() + " " + crl.NextUpdate.Value.ToUniversalTime().ToShortTimeString() + " GMT", LogId);
                 result.Success = false;
                 result.ErrorMessage = "Obtained a CRL but it was not time valid.";
@@ -236,7 +237,8 @@ namespace KRevocationChecker.CRL
 
         /// <summary>
         /// Returns the first certificate after position 0 whose subject equals the CRL issuer and
-        /// whose key identifier matches. Its validity period is not checked here.
+        /// whose key identifier matches, when that issuer also issued certPath[0]. Its validity
+        /// period is not checked here.
         /// </summary>
         private X509Certificate getCrlSigner(X509Crl crl, X509Certificate[] certPath)
         {
@@ -249,7 +251,7 @@ namespace KRevocationChecker.CRL
                 {
                     continue;
                 }
-                if (cert.SubjectDN.Equivalent(crl.IssuerDN))
+                if (cert.SubjectDN.Equivalent(crl.IssuerDN) && crl.IssuerDN.Equivalent(certPath[0].IssuerDN))
                 {
                     if (certSkiMatchesCrlAki(crl, cert))
                     {

@@ -9,7 +9,7 @@ namespace KRevocationChecker.CRL
 	{
 		public bool CheckValidationResult(ServicePoint srvPoint, X509Certificate certificate,  WebRequest request, int certificateProblem)
 		{
-			return true;
+			return certificateProblem == 0;
 		}
 	}
 }

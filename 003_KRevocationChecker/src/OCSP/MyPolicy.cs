@@ -15,7 +15,7 @@ namespace KRevocationChecker.OCSP
 	{
 		public bool CheckValidationResult(ServicePoint srvPoint, System.Security.Cryptography.X509Certificates.X509Certificate certificate, WebRequest request, int certificateProblem) 
 		{
-			return true;
+			return certificateProblem == 0;
 		}
 	}
 

@@ -326,7 +326,7 @@ namespace KRevocationChecker.OCSP
 
 			if (m_httpReqMethod.CompareTo("GET") == 0)
 			{
-				url = url + "/" + data;
+				url = url + "/" + Uri.EscapeDataString(data);
 			}
 
 			// send the request and receive the response
@@ -819,7 +819,8 @@ namespace KRevocationChecker.OCSP
 
 							if (m_responseLifetimeCheck)
 							{
-								TimeSpan ts = singleResp.NextUpdate.Value - singleResp.ThisUpdate;
+								// Without NextUpdate newer information is always available (RFC 6960), so the lifetime is zero.
+								TimeSpan ts = singleResp.NextUpdate == null ? TimeSpan.Zero : singleResp.NextUpdate.Value - singleResp.ThisUpdate;
 								double totalSeconds = ts.TotalSeconds;
 								if (m_responseLifetimeGreaterThan)
 								{ // if greater than is true, we want the lifetime to be greater than the parameter
