@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Xml.Serialization;
 using OCSPMonDataLib.Config;
 using OCSPMonDataLib.Log;
 using Xunit;
@@ -54,6 +56,22 @@ namespace Security.Tests
 		}
 
 		[Fact]
+		public void TestCaseCertificatesRoundTripThroughXml()
+		{
+			TestCaseSettings tc = new TestCaseSettings();
+			tc.Certificate = TestPki.Good;
+			tc.IssuerCertificate = TestPki.Ca;
+			tc.CrlIssuerCertificate = TestPki.Root;
+			XmlSerializer xml = new XmlSerializer(typeof(TestCaseSettings));
+			StringWriter text = new StringWriter();
+			xml.Serialize(text, tc);
+			TestCaseSettings read = (TestCaseSettings)xml.Deserialize(new StringReader(text.ToString()));
+			Assert.Equal(TestPki.Good, read.Certificate);
+			Assert.Equal(TestPki.Ca, read.IssuerCertificate);
+			Assert.Equal(TestPki.Root, read.CrlIssuerCertificate);
+		}
+
+		[Fact]
 		public void DataLogAddsReadsByTimeRenamesAndClears()
 		{
 			string name = "log" + Guid.NewGuid().ToString("N");
@@ -75,6 +93,13 @@ namespace Security.Tests
 
 			log.clearDataLogs(renamed);
 			Assert.Empty(log.getEntries(renamed, DateTime.UtcNow.AddHours(-4), DateTime.UtcNow.AddMinutes(1)));
+
+			// A results line holding some other type is not turned into an object.
+			MemoryStream other = new MemoryStream();
+			new BinaryFormatter().Serialize(other, new Version(1, 2));
+			File.WriteAllText(log.AppDirectory + DateTime.UtcNow.ToString("yyyyMMdd") + name + ".results", Convert.ToBase64String(other.ToArray()) + "\n");
+			Assert.Empty(log.getEntries(name, DateTime.UtcNow.AddHours(-1), DateTime.UtcNow.AddMinutes(1)));
+			log.clearDataLogs(name);
 		}
 	}
 }

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using OCSPMonDataLib.Log;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
 namespace OCSPMonDataLib {
@@ -44,6 +45,7 @@ namespace OCSPMonDataLib {
                 }
                 MemoryStream mem = new MemoryStream(Convert.FromBase64String(ser));
                 BinaryFormatter bf = new BinaryFormatter();
+                bf.Binder = new DataLibBinder();
                 object o = bf.Deserialize(mem);
                 mem.Close();
                 mem.Dispose();
@@ -55,6 +57,18 @@ namespace OCSPMonDataLib {
             }
         }
         #endregion
-
+        #region DataLibBinder
+        // The settings and results files hold only this library's own types and ArrayLists of
+        // them, so no other type is built from a file.
+        private class DataLibBinder : SerializationBinder {
+            public override Type BindToType(string assemblyName, string typeName) {
+                Type type = typeName == typeof(System.Collections.ArrayList).FullName ? typeof(System.Collections.ArrayList) : typeof(SerialBase).Assembly.GetType(typeName);
+                if (type == null) {
+                    throw new SerializationException("The type " + typeName + " is not expected in this file.");
+                }
+                return type;
+            }
+        }
+        #endregion
     }
 }

@@ -260,7 +260,6 @@ namespace OCSPMonDataLib.Config
 
         private void tryLoad()
         {
-            m_testCases.Clear();
             if (!File.Exists(AppDirectory + "settings.dat"))
             {
                 throw new Exception("Settings File: " + AppDirectory + "settings.dat does not exist.");
@@ -273,22 +272,24 @@ namespace OCSPMonDataLib.Config
                 throw new Exception("Expected six lines in file.  There were " + numLines + ".  Aborting load.");
             }
 
-            StreamReader sr = new StreamReader(AppDirectory + "settings.dat");
-            m_proxySettings = (ProxySettings)deserializeObject(sr);
-            m_mailServerSettings = (MailServerSettings)deserializeObject(sr);
-            m_emailRecipients = (ArrayList)deserializeObject(sr);
-            m_testCases = (ArrayList)deserializeObject(sr);
-            m_webPageSettings = (WebPageSummarySettings)deserializeObject(sr);
-            m_globalSettings = (GlobalSettings)deserializeObject(sr);
-
-
-            foreach (object o in m_testCases)
+            m_testCases.Clear();
+            using (StreamReader sr = new StreamReader(AppDirectory + "settings.dat"))
             {
-                ((TestCaseSettings)o).setupListView();
-            }
+                m_proxySettings = (ProxySettings)deserializeObject(sr);
+                m_mailServerSettings = (MailServerSettings)deserializeObject(sr);
+                m_emailRecipients = (ArrayList)deserializeObject(sr);
+                m_testCases = (ArrayList)deserializeObject(sr);
+                m_webPageSettings = (WebPageSummarySettings)deserializeObject(sr);
+                m_globalSettings = (GlobalSettings)deserializeObject(sr);
+
+
+                foreach (object o in m_testCases)
+                {
+                    ((TestCaseSettings)o).setupListView();
+                }
             
-            sr.Close();
-        
+                sr.Close();
+            }
         }
         #endregion
 

@@ -21,7 +21,7 @@ namespace OCSPMonDataLib.Config
 
 		private string m_url = "";
 
-		private HttpReqMethod m_httpRequestMethod;
+		private HttpReqMethod m_httpRequestMethod = HttpReqMethod.POST;
 
 		private string m_certDataB64 = "";
 
@@ -191,6 +191,7 @@ namespace OCSPMonDataLib.Config
 		/// Stored as Base64 of the encoded certificate, so every read parses a new certificate
 		/// object; an empty string reads back as null.
 		/// </summary>
+		[XmlIgnore]
 		public Org.BouncyCastle.X509.X509Certificate Certificate { get => getCertFromData(m_certDataB64) ; set => m_certDataB64 = getB64FromCert(value); }
 
 
@@ -233,13 +234,17 @@ namespace OCSPMonDataLib.Config
 		/// Shares the Base64 field exposed by CrlCheckCertDataB64, so setting either one replaces
 		/// the other.
 		/// </summary>
+		[XmlIgnore]
 		public Org.BouncyCastle.X509.X509Certificate CrlCertificate { get => getCertFromData(m_crlCheckCertDataB64); set => m_crlCheckCertDataB64 = getB64FromCert(value); }
 
 		/// <summary>
-		/// This certificate has no raw Base64 property, so XML serialization only sees it through
-		/// this property and its getter parses on each read.
+		/// Shares the Base64 field exposed by CrlIssuerCertDataB64, which XML serialization uses;
+		/// the getter parses on each read.
 		/// </summary>
+		[XmlIgnore]
 		public Org.BouncyCastle.X509.X509Certificate CrlIssuerCertificate { get => getCertFromData(m_crlIssuerCertDataB64); set => m_crlIssuerCertDataB64 = getB64FromCert(value); }
+
+		public string CrlIssuerCertDataB64 { get => m_crlIssuerCertDataB64; set => m_crlIssuerCertDataB64 = value; }
 
 		/// <summary>
 		/// Display text for the expected status; any value outside the enum falls through to
@@ -273,10 +278,13 @@ namespace OCSPMonDataLib.Config
 			}
 		}
 
+		public string IssuerCertDataB64 { get => m_issuerCertDataB64; set => m_issuerCertDataB64 = value; }
+
 		/// <summary>
 		/// Same empty-string-to-null and Base64 rules as getCertFromData, with the conversion
-		/// written inline.
+		/// written inline. XML serialization uses IssuerCertDataB64 instead.
 		/// </summary>
+		[XmlIgnore]
 		public Org.BouncyCastle.X509.X509Certificate IssuerCertificate
 		{
 			get
