@@ -241,9 +241,13 @@ namespace Security.Tests
 					Assert.Throws<InvalidOperationException>(() => node(form, "second"));
 
 					Drive(() => call(form, "newToolStripMenuItem_Click", null, EventArgs.Empty), ok);
-					Assert.Empty(field<TreeView>(form, "testCaseTreeView").Nodes);
+					TreeNodeCollection roots = field<TreeView>(form, "testCaseTreeView").Nodes;
+					Assert.Equal(new[] { "OCSP Test Cases", "CRL Test Cases" }, roots.Cast<TreeNode>().Select(n => n.Text));
+					Assert.All(roots.Cast<TreeNode>(), root => Assert.Empty(root.Nodes));
 					call(form, "saveToolStripMenuItem_Click", null, EventArgs.Empty);
 					Assert.Empty(saved().TestCases);
+					Drive(() => call(form, "newURLToolStripButton_Click", null, EventArgs.Empty), answer("nameTextBox", "after new"));
+					Assert.Same(roots[0], node(form, "after new").Parent);
 					new DataLog().clearDataLogs(renamed);
 				}
 			});

@@ -272,11 +272,13 @@ namespace WelveVik
                 
                 if (DialogResult.OK == ofd.ShowDialog())
                 {
-                    FileStream fs = new FileStream(ofd.FileName, FileMode.Open, FileAccess.Read);
-                    X509CertificateParser parser = new X509CertificateParser();
-                    X509Certificate cert = parser.ReadCertificate(fs);
-                    fs.Close();
-                    return cert;
+                    using (FileStream fs = new FileStream(ofd.FileName, FileMode.Open, FileAccess.Read))
+                    {
+                        X509CertificateParser parser = new X509CertificateParser();
+                        X509Certificate cert = parser.ReadCertificate(fs);
+                        fs.Close();
+                        return cert;
+                    }
                 }
             }
             catch (Exception)
@@ -621,9 +623,10 @@ namespace WelveVik
                 foreach (TestCaseSettings tc in m_settings.TestCases)
                 {
                     // Only entries since the last poll are fetched, then the timestamp moves
-                    // forward, so each entry is shown once per session.
-                    ArrayList entries = m_dataLog.getEntries(tc.TestCaseName, tc.LastDataTimestamp, DateTime.UtcNow);
-                    tc.LastDataTimestamp = DateTime.UtcNow;
+                    // forward to the end of this query, so each entry is shown once per session.
+                    DateTime now = DateTime.UtcNow;
+                    ArrayList entries = m_dataLog.getEntries(tc.TestCaseName, tc.LastDataTimestamp, now);
+                    tc.LastDataTimestamp = now;
 
                     // A disabled test case keeps the unknown icon. Its entries are still added to
                     // its list, but they never change the icon.

@@ -667,6 +667,11 @@ namespace WelveVik
                 // selection is dropped.
                 this.m_settings = new ConfigSettings();
                 this.testCaseTreeView.Nodes.Clear();
+                // The roots stay in the tree, empty, so new test cases are filed under them.
+                this.ocspRootNode.Nodes.Clear();
+                this.crlRootNode.Nodes.Clear();
+                this.testCaseTreeView.Nodes.Add(this.ocspRootNode);
+                this.testCaseTreeView.Nodes.Add(this.crlRootNode);
                 this.m_currentTestCase = null;
                 // With no current test case this resets every control to its defaults, and the
                 // next line locks them.

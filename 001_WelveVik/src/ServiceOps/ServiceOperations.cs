@@ -80,17 +80,21 @@ namespace WelveVik.ServiceOps
 		{
 			// Each flag is cleared before acting, so a failed request is not retried every tick.
 			// Start is checked first, so if both flags are set in one tick the service is started
-			// and then stopped.
-			if ( m_startServiceRequest == true )
+			// and then stopped. Ticks run one at a time, so a stop asked for while a start waits
+			// is acted on once the start is done.
+			lock (this)
 			{
-				m_startServiceRequest = false;
-				startService ();
-			}
+				if ( m_startServiceRequest == true )
+				{
+					m_startServiceRequest = false;
+					startService ();
+				}
 
-			if ( m_stopServiceRequest == true )
-			{
-				m_stopServiceRequest = false;
-				stopService();
+				if ( m_stopServiceRequest == true )
+				{
+					m_stopServiceRequest = false;
+					stopService();
+				}
 			}
 		}
 
