@@ -107,6 +107,39 @@ namespace Security.Tests
 		}
 
 		[Fact]
+		public void SummaryPageIsPublishedOverFtpBesideItsStylesheetAndIcons()
+		{
+			TestPki.KeepSettingsFile(() =>
+			{
+				string site = Directory.CreateDirectory(Path.Combine(TestPki.Dir, "ftp-" + Guid.NewGuid().ToString("N"))).FullName;
+				ConfigSettings settings = new ConfigSettings();
+				settings.WebPageSettings.Publish = true;
+				settings.WebPageSettings.FreqInSeconds = 1;
+				settings.WebPageSettings.PageTitle = "Ftp monitor";
+				settings.WebPageSettings.WebFilesLocation = FilesLocation.FTP;
+				settings.WebPageSettings.FtpServer = "ftp://127.0.0.1:" + TestPki.FtpServer(site) + "/status.html";
+				settings.WebPageSettings.FtpUsername = "anonymous";
+				settings.WebPageSettings.FtpPassword = "monitor@mail.example";
+				settings.save();
+
+				MonitorService service = new MonitorService();
+				service.Start();
+				try
+				{
+					string web = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Teltalin", "OCSPMonitor", "web");
+					Assert.True(TestPki.WaitFor(() => File.Exists(Path.Combine(site, "red_cross.png")), 20));
+					Assert.Contains("Ftp monitor (Running)", File.ReadAllText(Path.Combine(site, "status.html")));
+					foreach (string file in new[] { "web20.css", "green_tick.png", "red_cross.png" })
+						Assert.Equal(File.ReadAllBytes(Path.Combine(web, file)), File.ReadAllBytes(Path.Combine(site, file)));
+				}
+				finally
+				{
+					service.Stop();
+				}
+			});
+		}
+
+		[Fact]
 		public void FailureSendsMailWritesEventLogRunsScriptAndPassSendsRecoveryMail()
 		{
 			string id = Guid.NewGuid().ToString("N");
@@ -176,7 +209,7 @@ namespace Security.Tests
 		[Fact]
 		public void CrlCasePassesItsChecksFromHttpAndFile()
 		{
-			TestCaseSettings tc = crlCase("crlok-" + Guid.NewGuid(), crlUrl(TestPki.Revoked));
+			TestCaseSettings tc = crlCase("crlok-" + Guid.NewGuid(), crlUrl(TestPki.Revoked).Replace("http://", "HTTP://"));
 			tc.CrlVerifySignature = true;
 			tc.CrlIssuerCertificate = TestPki.Ca;
 			tc.CrlLifetimeCheck = true;
@@ -215,7 +248,13 @@ namespace Security.Tests
 			Assert.EndsWith("is NOT revoked.  Test case requires that this certificate is revoked", failure(tc => { tc.CrlCheckCert = true; tc.CrlCertificate = TestPki.Good; tc.CrlCheckCertExpectedStatus = ExpectedResults.SUCCESS_REVOKED; }));
 			Assert.Contains("is not valid", failure(tc => tc.CrlUri = "ftp://127.0.0.1/ca.crl"));
 			Assert.StartsWith("Unable to download the CRL referenced by", failure(tc => tc.CrlUri = "file:///nonexistent/" + Guid.NewGuid() + ".crl"));
-			Assert.True(TestPki.ConnectsToLdapServer(ldap => failure(tc => tc.CrlUri = ldap)));
+			// The entry holds no CRL, so a copy left by an earlier run is not read in its place.
+			string crlFolder = Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Teltalin", "OCSPMonitor", "CRL")).FullName;
+			Assert.True(TestPki.ConnectsToLdapServer(ldap => Assert.StartsWith("Unable to download the CRL referenced by", failure(tc =>
+			{
+				File.WriteAllBytes(Path.Combine(crlFolder, tc.TestCaseName + ".crl"), TestPki.Crl(DateTime.UtcNow.AddDays(7), TestPki.CaKey).GetEncoded());
+				tc.CrlUri = ldap;
+			}))));
 		}
 	}
 }

@@ -8,13 +8,17 @@ namespace ElreRel
     {
         public void uploadFileData(string ftpServer, string username, string password, string fileContentsStr)
         {
+            // Text is always uploaded as UTF-8, and ContentLength is the byte count, not the
+            // character count.
+            uploadFileData(ftpServer, username, password, Encoding.UTF8.GetBytes(fileContentsStr));
+        }
+
+        public void uploadFileData(string ftpServer, string username, string password, byte[] fileBytes)
+        {
             FtpWebRequest request = (FtpWebRequest)WebRequest.Create(ftpServer);
             request.Method = WebRequestMethods.Ftp.UploadFile;
             request.Credentials = new NetworkCredential(username, password);
 
-            // Text is always uploaded as UTF-8, and ContentLength is the byte count, not the
-            // character count.
-            byte[] fileBytes = Encoding.UTF8.GetBytes(fileContentsStr);
             request.ContentLength = fileBytes.Length;
 
             Stream stream = request.GetRequestStream();
@@ -29,11 +33,8 @@ namespace ElreRel
 
         public void uploadFile(string ftpServer, string username, string password, string filename)
         {
-            // The whole file is read as text and uploaded again as UTF-8, so binary content does
-            // not survive the round trip.
-            StreamReader fileStreamReader = new StreamReader(filename);
-            string fileContents = fileStreamReader.ReadToEnd();
-            uploadFileData(ftpServer, username, password, fileContents);
+            // The file's bytes are uploaded as they are.
+            uploadFileData(ftpServer, username, password, File.ReadAllBytes(filename));
         }
     }
 }

@@ -196,28 +196,32 @@ namespace ElreRel
 		}
 
 		/// <summary>
-		/// System.Timers.Timer raises Elapsed on the thread pool, so a slow reload can overlap the
-		/// next 5-second tick.
+		/// System.Timers.Timer raises Elapsed on the thread pool, so a slow reload can run into the
+		/// next 5-second tick, which waits for it.
 		/// </summary>
 		private void settingsTimer_Tick(object sender, ElapsedEventArgs e)
 		{
 			checkLicense();
 
-			try
+			// Ticks run one at a time, so a slow reload is not overlapped by another one.
+			lock (m_settingsTimer)
 			{
-				// create a FileInfo object to check for settings XML changes
-				FileInfo fi = new FileInfo(m_settings.getConfigFilename());
-
-				// if lastwrite or created date has changed on settings XML
-				if (fi.LastWriteTime != m_lastWriteTime || fi.CreationTime != m_creationTime)
+				try
 				{
-					// refresh settings
-					readConfig();
+					// create a FileInfo object to check for settings XML changes
+					FileInfo fi = new FileInfo(m_settings.getConfigFilename());
+
+					// if lastwrite or created date has changed on settings XML
+					if (fi.LastWriteTime != m_lastWriteTime || fi.CreationTime != m_creationTime)
+					{
+						// refresh settings
+						readConfig();
+					}
 				}
-			}
-			catch (Exception ex)
-			{
-				ErrorLog.Write("[SVC] There was an error checking the config file status.  " + ex.Message);
+				catch (Exception ex)
+				{
+					ErrorLog.Write("[SVC] There was an error checking the config file status.  " + ex.Message);
+				}
 			}
 		}
 
@@ -389,14 +393,16 @@ namespace ElreRel
 			try
 			{
 				// The page data goes first, then the stylesheet and icons it refers to, taken from
-				// the web folder under CommonApplicationData.
+				// the web folder under CommonApplicationData and put beside the page under their
+				// own names.
 				FTPUpload ftpClient = new FTPUpload();
 				ftpClient.uploadFileData(m_settings.WebPageSettings.FtpServer, m_settings.WebPageSettings.FtpUsername, m_settings.WebPageSettings.FtpPassword, summaryData);
 
 				string	webSettings = Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData) + @"\Teltalin\OCSPMonitor\web";
-				ftpClient.uploadFile(m_settings.WebPageSettings.FtpServer, m_settings.WebPageSettings.FtpUsername, m_settings.WebPageSettings.FtpPassword, webSettings + @"\web20.css");
-				ftpClient.uploadFile(m_settings.WebPageSettings.FtpServer, m_settings.WebPageSettings.FtpUsername, m_settings.WebPageSettings.FtpPassword, webSettings + @"\green_tick.png");
-				ftpClient.uploadFile(m_settings.WebPageSettings.FtpServer, m_settings.WebPageSettings.FtpUsername, m_settings.WebPageSettings.FtpPassword, webSettings + @"\red_cross.png");
+				Uri pageUri = new Uri(m_settings.WebPageSettings.FtpServer);
+				ftpClient.uploadFile(new Uri(pageUri, "web20.css").AbsoluteUri, m_settings.WebPageSettings.FtpUsername, m_settings.WebPageSettings.FtpPassword, webSettings + @"\web20.css");
+				ftpClient.uploadFile(new Uri(pageUri, "green_tick.png").AbsoluteUri, m_settings.WebPageSettings.FtpUsername, m_settings.WebPageSettings.FtpPassword, webSettings + @"\green_tick.png");
+				ftpClient.uploadFile(new Uri(pageUri, "red_cross.png").AbsoluteUri, m_settings.WebPageSettings.FtpUsername, m_settings.WebPageSettings.FtpPassword, webSettings + @"\red_cross.png");
 			}
 			catch (Exception ex)
 			{

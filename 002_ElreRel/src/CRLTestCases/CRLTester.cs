@@ -105,8 +105,7 @@ namespace ElreRel.CRLTestCases
             string localCrlFilename;
             try
             {
-                // The scheme test here ignores case. The scheme branching below and in downloadCrl
-                // uses case-sensitive StartsWith.
+                // The scheme tests here, below and in downloadCrl ignore case.
                 if (!m_testCase.CrlUri.ToLower().StartsWith("http://")
                     && !m_testCase.CrlUri.ToLower().StartsWith("https://")
                     && !m_testCase.CrlUri.ToLower().StartsWith("file://")
@@ -127,7 +126,7 @@ namespace ElreRel.CRLTestCases
                 // same CRL name keep separate files.
                 localCrlFilename = CrlDirectory + m_testCase.TestCaseName + "_" + crlFilename;
 
-                if (m_testCase.CrlUri.StartsWith("ldap"))
+                if (m_testCase.CrlUri.ToLower().StartsWith("ldap"))
                 {
                     localCrlFilename = localCrlFilename.Replace("=", "_");
                     // For directory URIs the path holds distinguished-name text, not a usable file
@@ -321,7 +320,7 @@ namespace ElreRel.CRLTestCases
             {
                 Stopwatch crlDownloadTimer = Stopwatch.StartNew();
 
-                if (m_testCase.CrlUri.StartsWith("http"))
+                if (m_testCase.CrlUri.ToLower().StartsWith("http"))
                 {
                     System.Net.WebClient webClient = new System.Net.WebClient();
 
@@ -333,8 +332,10 @@ namespace ElreRel.CRLTestCases
 
                     webClient.DownloadFile(m_testCase.CrlUri, crlFilename);
                 }
-                else if (m_testCase.CrlUri.StartsWith("ldap"))
+                else if (m_testCase.CrlUri.ToLower().StartsWith("ldap"))
                 {
+                    // A copy from an earlier run must not stand in when the entry holds no CRL.
+                    File.Delete(crlFilename);
                     DirectoryEntry rootDSE = new DirectoryEntry(getAbsoluteLdapUri());
                     PropertyValueCollection propertyValueCollection = rootDSE.Properties["certificateRevocationList"];
                     // The attribute can hold several values. Only the first non-null one is saved
@@ -351,7 +352,7 @@ namespace ElreRel.CRLTestCases
                     rootDSE.Close();
                     rootDSE.Dispose();
                 }
-                else if (m_testCase.CrlUri.StartsWith("file"))
+                else if (m_testCase.CrlUri.ToLower().StartsWith("file"))
                 {
                     Uri fileUri = new Uri(m_testCase.CrlUri);
                     string localpath = fileUri.LocalPath;

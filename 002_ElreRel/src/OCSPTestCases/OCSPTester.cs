@@ -418,9 +418,8 @@ namespace ElreRel.OCSPTestCases
                 if (m_testCase.LastTestGood || m_testCase.SendEmailEveryError)
                 {
                     string emailMessage = m_settings.MailServerSettings.FailedEmailText + "\r\n\r\n";
-                    // The date comes from UTC while the clock time is local, so the two can
-                    // disagree by the time zone offset.
-                    emailMessage += "Time: " + DateTime.UtcNow.ToLongDateString() + DateTime.Now.ToString(" HH:mm:ss") + "\r\n";
+                    // Date and time are both UTC, as in the data log.
+                    emailMessage += "Time: " + DateTime.UtcNow.ToLongDateString() + DateTime.UtcNow.ToString(" HH:mm:ss") + "\r\n";
                     emailMessage += "Test Case: " + m_testCase.TestCaseName + "\r\n";
 
                     if (m_testCase.TestCaseType == TestCaseType.OCSP)
@@ -465,7 +464,7 @@ namespace ElreRel.OCSPTestCases
                     ErrorLog.Write("[SVC] Test case " + m_testCase.TestCaseName + " has now passed (previously failed).");
 
                     string emailMessage = m_settings.MailServerSettings.SuccessEmailText + "\r\n\r\n";
-                    emailMessage += "Time: " + DateTime.UtcNow.ToLongDateString() + DateTime.Now.ToString(" HH:mm:ss") + "\r\n";
+                    emailMessage += "Time: " + DateTime.UtcNow.ToLongDateString() + DateTime.UtcNow.ToString(" HH:mm:ss") + "\r\n";
                     emailMessage += "Test Case: " + m_testCase.TestCaseName + "\r\n";
 
                     if (m_testCase.TestCaseType == TestCaseType.OCSP)
