@@ -32,6 +32,19 @@ namespace Security.Tests
 			PathBuildError error = (PathBuildError)Assert.Single(path.Result.Errors);
 			Assert.Equal("The issuer of this certificate could not be found", error.ErrorMsg);
 			Assert.Equal(TestPki.Good, error.ErrorCert.BCCertificate);
+			Assert.False(path.Validate());
+		}
+
+		[Fact]
+		public void FindsAnIssuerWhoseNameIsWrittenInAnotherCase()
+		{
+			X509Certificate lowerCaseIssuer = TestPki.Issue(null, TestPki.CaKey, "CN=test ca", TestPki.CaKey.Public, 3, true, null);
+			X509Certificate leaf = TestPki.Issue(lowerCaseIssuer, TestPki.CaKey, "CN=Lower", TestPki.LeafKey.Public, 104, false, null);
+			PathBuilder builder = new PathBuilder();
+			builder.AddCACertificate(TestPki.Ca);
+			builder.AddTrustedRootCertificate(TestPki.Root);
+
+			Assert.Equal(new X509Certificate[] { leaf, TestPki.Ca, TestPki.Root }, builder.GetPath(leaf).GetOrderedBCCerts());
 		}
 
 		[Fact]

@@ -145,6 +145,7 @@ namespace VisualPathBuilderLib
 						cert.IsSignatureValid = CertUtils.SIGNATURE_UNABLE_TO_VERIFY;
 						m_result.Result = 0;
 						m_result.Errors.Add(new PathBuildError("The issuer of this certificate could not be found",cert));
+						correct = false;
 					}
 					else
 					{

@@ -59,10 +59,13 @@ namespace VisualPathBuilderLib
 			if (!File.Exists(certFilename))
 				throw new IOException("The specified certificate file '" + certFilename + "' does not exist");
 
-			FileStream fs = new FileStream(certFilename,FileMode.Open,FileAccess.Read);
-			X509CertificateParser parser = new X509CertificateParser();
-			X509Certificate cert = parser.ReadCertificate(fs);
-			fs.Close();
+			X509Certificate cert;
+			using (FileStream fs = new FileStream(certFilename,FileMode.Open,FileAccess.Read))
+			{
+				X509CertificateParser parser = new X509CertificateParser();
+				cert = parser.ReadCertificate(fs);
+				fs.Close();
+			}
 
 			AddCACertificate(cert);
 		}
@@ -145,11 +148,12 @@ namespace VisualPathBuilderLib
             PathBuildResult result = new PathBuildResult();
             try
             {
-                FileStream fs = new FileStream(certFilename, FileMode.Open, FileAccess.Read);
-
-                X509CertificateParser parser = new X509CertificateParser();
-                cert = parser.ReadCertificate(fs);
-                fs.Close();
+                using (FileStream fs = new FileStream(certFilename, FileMode.Open, FileAccess.Read))
+                {
+                    X509CertificateParser parser = new X509CertificateParser();
+                    cert = parser.ReadCertificate(fs);
+                    fs.Close();
+                }
             }
             catch (Exception)
             {

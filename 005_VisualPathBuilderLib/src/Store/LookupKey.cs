@@ -1,4 +1,5 @@
 using System;
+using Org.BouncyCastle.Asn1;
 using Org.BouncyCastle.Asn1.X509;
 
 namespace VisualPathBuilderLib.Store
@@ -33,9 +34,11 @@ namespace VisualPathBuilderLib.Store
 		{
 		      int hashCode = 0;
                 
-			  foreach (byte b in m_subjectName.GetEncoded())
+			  // Only the attribute types are hashed: Equals compares the values whatever their
+			  // case, spacing and string type, which the encoded bytes keep.
+			  foreach (DerObjectIdentifier oid in m_subjectName.GetOidList())
 			  {
-				  hashCode ^= b;
+				  hashCode ^= oid.GetHashCode();
 			  }
 			  hashCode ^= m_dupNum;
 			  

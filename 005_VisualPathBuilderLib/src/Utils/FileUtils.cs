@@ -36,7 +36,7 @@ namespace VisualPathBuilderLib.Utils
 		{
 			try
 			{
-				FileStream fs = new FileStream(filename, FileMode.OpenOrCreate, FileAccess.Write);
+				FileStream fs = new FileStream(filename, FileMode.Create, FileAccess.Write);
 				BinaryWriter		writer	= new BinaryWriter(fs);
 				writer.Write(data);
 				writer.Close();
@@ -53,7 +53,7 @@ namespace VisualPathBuilderLib.Utils
 		{
 			try
 			{
-				FileStream fs = new FileStream(filename, FileMode.OpenOrCreate, FileAccess.Write);
+				FileStream fs = new FileStream(filename, FileMode.Create, FileAccess.Write);
 				StreamWriter		writer	= new StreamWriter(fs);
 				writer.Write(data);
 				writer.Close();
