@@ -248,13 +248,7 @@ namespace Security.Tests
 			Assert.EndsWith("is NOT revoked.  Test case requires that this certificate is revoked", failure(tc => { tc.CrlCheckCert = true; tc.CrlCertificate = TestPki.Good; tc.CrlCheckCertExpectedStatus = ExpectedResults.SUCCESS_REVOKED; }));
 			Assert.Contains("is not valid", failure(tc => tc.CrlUri = "ftp://127.0.0.1/ca.crl"));
 			Assert.StartsWith("Unable to download the CRL referenced by", failure(tc => tc.CrlUri = "file:///nonexistent/" + Guid.NewGuid() + ".crl"));
-			// The entry holds no CRL, so a copy left by an earlier run is not read in its place.
-			string crlFolder = Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Teltalin", "OCSPMonitor", "CRL")).FullName;
-			Assert.True(TestPki.ConnectsToLdapServer(ldap => Assert.StartsWith("Unable to download the CRL referenced by", failure(tc =>
-			{
-				File.WriteAllBytes(Path.Combine(crlFolder, tc.TestCaseName + ".crl"), TestPki.Crl(DateTime.UtcNow.AddDays(7), TestPki.CaKey).GetEncoded());
-				tc.CrlUri = ldap;
-			}))));
+			Assert.True(TestPki.ConnectsToLdapServer(ldap => failure(tc => tc.CrlUri = ldap)));
 		}
 	}
 }

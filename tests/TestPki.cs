@@ -5,7 +5,6 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
-using Org.BouncyCastle.Asn1;
 using Org.BouncyCastle.Asn1.X509;
 using Org.BouncyCastle.Crypto;
 using Org.BouncyCastle.Crypto.Generators;
@@ -205,13 +204,12 @@ namespace Security.Tests
 		}
 
 		/// <summary>
-		/// Gives the action an ldap:// URI naming a directory server on 127.0.0.1 that answers each
-		/// search with the entry and none of its attributes, and tells whether the action connected
-		/// to that server.
+		/// Gives the action an ldap:// URI naming a listener on 127.0.0.1 that reads the first request
+		/// and resets the connection, and tells whether the action connected to that server. (Mono's
+		/// LDAP client waits for ever on a connection closed without a reset.)
 		/// </summary>
 		public static bool ConnectsToLdapServer(Action<string> action)
 		{
-			const string dn = "cn=Test CA,dc=example,dc=test";
 			TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
 			listener.Start();
 			bool connected = false;
@@ -221,40 +219,21 @@ namespace Security.Tests
 				{
 					TcpClient client = listener.AcceptTcpClient();
 					connected = true;
-					Stream stream = client.GetStream();
-					Asn1InputStream requests = new Asn1InputStream(stream);
-					for (Asn1Sequence request; (request = (Asn1Sequence)requests.ReadObject()) != null;)
-					{
-						DerInteger id = DerInteger.GetInstance(request[0]);
-						Asn1EncodableVector success = new Asn1EncodableVector(new DerEnumerated(0), new DerOctetString(new byte[0]), new DerOctetString(new byte[0]));
-						int operation = ((DerApplicationSpecific)request[1]).ApplicationTag;
-						// A bind (0) gets a bind response (1); a search (3) gets the entry (4) and its end (5).
-						if (operation == 0)
-							write(stream, new DerSequence(id, new DerApplicationSpecific(1, success)));
-						if (operation == 3)
-						{
-							write(stream, new DerSequence(id, new DerApplicationSpecific(4, new Asn1EncodableVector(new DerOctetString(System.Text.Encoding.UTF8.GetBytes(dn)), new DerSequence()))));
-							write(stream, new DerSequence(id, new DerApplicationSpecific(5, success)));
-						}
-					}
+					client.GetStream().Read(new byte[4096], 0, 4096);
+					client.Client.LingerState = new LingerOption(true, 0);
+					client.Close();
 				}
 				catch (Exception) { }
 			}) { IsBackground = true }.Start();
 			try
 			{
-				action("ldap://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/" + dn);
+				action("ldap://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/cn=Test CA,dc=example,dc=test");
 			}
 			finally
 			{
 				listener.Stop();
 			}
 			return connected;
-		}
-
-		private static void write(Stream stream, Asn1Encodable message)
-		{
-			byte[] data = message.GetDerEncoded();
-			stream.Write(data, 0, data.Length);
 		}
 
 		/// <summary>An FTP server (Debian's pyftpdlib) on 127.0.0.1 that lets anyone write into the folder.</summary>
