@@ -227,6 +227,10 @@ namespace Security.Tests
 			tc.CrlCertificate = TestPki.Good;
 			tc.CrlCheckCertExpectedStatus = ExpectedResults.SUCCESS_GOOD;
 			new CRLTester().runCrlTest(tc);
+
+			// A CRL without nextUpdate never expires, so its lifetime is more than 6 days.
+			tc.CrlUri = new Uri(TestPki.WriteFile(Guid.NewGuid() + ".crl", TestPki.Crl(null, TestPki.CaKey).GetEncoded())).AbsoluteUri;
+			new CRLTester().runCrlTest(tc);
 		}
 
 		[Fact]

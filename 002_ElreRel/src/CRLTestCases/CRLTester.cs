@@ -465,16 +465,17 @@ namespace ElreRel.CRLTestCases
                 }
 
                 // This is the time left until the CRL's next update. Once that time has passed it
-                // is negative, so a "more than" test fails. Value throws if the CRL carries no
-                // next-update field.
-                double seconds = crl.NextUpdate.Value.Subtract(DateTime.UtcNow).TotalSeconds;
+                // is negative, so a "more than" test fails. A CRL with no next-update field never
+                // expires.
+                DateTime nextUpdate = crl.NextUpdate == null ? DateTime.MaxValue : crl.NextUpdate.Value;
+                double seconds = nextUpdate.Subtract(DateTime.UtcNow).TotalSeconds;
 
                 if (m_testCase.CrlLifetimeMoreThan)
                 {
                     if (seconds < testSeconds)
                     {
                         throw new Exception("CRL lifetime is less than " + m_testCase.CrlLifetimeValue + " " + getIntervalName(m_testCase.CrlLifetimeUnits)  + ". Test case requires that the lifetime is more than " +
-                            m_testCase.CrlLifetimeValue + " " + getIntervalName(m_testCase.CrlLifetimeUnits) + ". CRL is expiring on " + crl.NextUpdate.Value.ToLongDateString() + " " + crl.NextUpdate.Value.ToLongTimeString());
+                            m_testCase.CrlLifetimeValue + " " + getIntervalName(m_testCase.CrlLifetimeUnits) + ". CRL is expiring on " + nextUpdate.ToLongDateString() + " " + nextUpdate.ToLongTimeString());
                     }
                 }
                 else
@@ -482,11 +483,11 @@ namespace ElreRel.CRLTestCases
                     if (seconds > testSeconds)
                     {
                         throw new Exception("CRL lifetime is more than " + m_testCase.CrlLifetimeValue + " " + getIntervalName(m_testCase.CrlLifetimeUnits) + ". Test case requires that the lifetime is less than " +
-                            m_testCase.CrlLifetimeValue + " " + getIntervalName(m_testCase.CrlLifetimeUnits) + ". CRL is expiring on " + crl.NextUpdate.Value.ToLongDateString() + " " + crl.NextUpdate.Value.ToLongTimeString());
+                            m_testCase.CrlLifetimeValue + " " + getIntervalName(m_testCase.CrlLifetimeUnits) + ". CRL is expiring on " + nextUpdate.ToLongDateString() + " " + nextUpdate.ToLongTimeString());
                     }
                 }
 
-                KRevocationChecker.Log.EventLog.Write("CRL lifetime check OK.  CRL expiring on " + crl.NextUpdate.Value.ToLongDateString() + " " + crl.NextUpdate.Value.ToLongTimeString(), m_testCase.TestCaseName);
+                KRevocationChecker.Log.EventLog.Write("CRL lifetime check OK.  CRL expiring on " + nextUpdate.ToLongDateString() + " " + nextUpdate.ToLongTimeString(), m_testCase.TestCaseName);
             }
             else
             {
