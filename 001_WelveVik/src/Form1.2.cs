@@ -276,7 +276,6 @@ namespace WelveVik
                     {
                         X509CertificateParser parser = new X509CertificateParser();
                         X509Certificate cert = parser.ReadCertificate(fs);
-                        fs.Close();
                         return cert;
                     }
                 }

@@ -64,7 +64,6 @@ namespace VisualPathBuilderLib
 			{
 				X509CertificateParser parser = new X509CertificateParser();
 				cert = parser.ReadCertificate(fs);
-				fs.Close();
 			}
 
 			AddCACertificate(cert);
@@ -152,7 +151,6 @@ namespace VisualPathBuilderLib
                 {
                     X509CertificateParser parser = new X509CertificateParser();
                     cert = parser.ReadCertificate(fs);
-                    fs.Close();
                 }
             }
             catch (Exception)

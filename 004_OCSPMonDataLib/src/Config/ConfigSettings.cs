@@ -287,8 +287,6 @@ namespace OCSPMonDataLib.Config
                 {
                     ((TestCaseSettings)o).setupListView();
                 }
-            
-                sr.Close();
             }
         }
         #endregion
