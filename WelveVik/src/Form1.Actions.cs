@@ -507,7 +507,7 @@ namespace WelveVik
             }
         }
 
-        private void deleteTestCaseoolStripButton_Click(object sender, EventArgs e)
+        private void deleteTestCaseToolStripButton_Click(object sender, EventArgs e)
         {
             deleteTestCase();
         }
@@ -997,7 +997,7 @@ namespace WelveVik
             startServer();
         }
 
-        private void toolStripButton5_Click(object sender, EventArgs e)
+        private void stopServerToolStripButton_Click(object sender, EventArgs e)
         {
             stopServer();
         }

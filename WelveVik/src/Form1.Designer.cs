@@ -35,7 +35,7 @@ namespace WelveVik
             toolStripServerStatus = new ToolStripStatusLabel();
             toolStripChanges = new ToolStripStatusLabel();
             menuStrip1 = new MenuStrip();
-            uRLToolStripMenuItem = new ToolStripMenuItem();
+            fileToolStripMenuItem = new ToolStripMenuItem();
             newToolStripMenuItem = new ToolStripMenuItem();
             saveToolStripMenuItem = new ToolStripMenuItem();
             toolStripSeparator2 = new ToolStripSeparator();
@@ -208,7 +208,7 @@ namespace WelveVik
             updateIndicatorPanel = new Panel();
             toolStrip = new ToolStrip();
             newTestCaseToolStripButton = new ToolStripButton();
-            deleteTestCaseoolStripButton = new ToolStripButton();
+            deleteTestCaseToolStripButton = new ToolStripButton();
             renameTestCaseToolStripButton = new ToolStripButton();
             toolStripSeparator3 = new ToolStripSeparator();
             startServerToolStripButton = new ToolStripButton();
@@ -217,7 +217,7 @@ namespace WelveVik
             viewServiceLogToolStripButton = new ToolStripButton();
             viewRevCheckLogsToolStripButton = new ToolStripButton();
             toolStripSeparator5 = new ToolStripSeparator();
-            showWebSummaryTolStripButton3 = new ToolStripButton();
+            showWebSummaryToolStripButton = new ToolStripButton();
             toolStripSeparator6 = new ToolStripSeparator();
             emailServerSettingsToolStripButton = new ToolStripButton();
             proxySettingsToolStripButton = new ToolStripButton();
@@ -369,19 +369,19 @@ namespace WelveVik
             // 
             menuStrip1.Font = new System.Drawing.Font("Segoe UI", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             menuStrip1.ImageScalingSize = new System.Drawing.Size(28, 28);
-            menuStrip1.Items.AddRange(new ToolStripItem[] { uRLToolStripMenuItem, viewToolStripMenuItem, serviceToolStripMenuItem, toolsToolStripMenuItem });
+            menuStrip1.Items.AddRange(new ToolStripItem[] { fileToolStripMenuItem, viewToolStripMenuItem, serviceToolStripMenuItem, toolsToolStripMenuItem });
             menuStrip1.Location = new System.Drawing.Point(0, 99);
             menuStrip1.Name = "menuStrip1";
             menuStrip1.Size = new System.Drawing.Size(1350, 25);
             menuStrip1.TabIndex = 3;
             menuStrip1.Text = "menuStrip1";
             // 
-            // uRLToolStripMenuItem
+            // fileToolStripMenuItem
             // 
-            uRLToolStripMenuItem.DropDownItems.AddRange(new ToolStripItem[] { newToolStripMenuItem, saveToolStripMenuItem, toolStripSeparator2, newTestCaseToolStripMenuItem, deleteTestCaseToolStripMenuItem, toolStripSeparator1, exitToolStripMenuItem });
-            uRLToolStripMenuItem.Name = "uRLToolStripMenuItem";
-            uRLToolStripMenuItem.Size = new System.Drawing.Size(39, 21);
-            uRLToolStripMenuItem.Text = "File";
+            fileToolStripMenuItem.DropDownItems.AddRange(new ToolStripItem[] { newToolStripMenuItem, saveToolStripMenuItem, toolStripSeparator2, newTestCaseToolStripMenuItem, deleteTestCaseToolStripMenuItem, toolStripSeparator1, exitToolStripMenuItem });
+            fileToolStripMenuItem.Name = "fileToolStripMenuItem";
+            fileToolStripMenuItem.Size = new System.Drawing.Size(39, 21);
+            fileToolStripMenuItem.Text = "File";
             // 
             // newToolStripMenuItem
             // 
@@ -812,7 +812,7 @@ namespace WelveVik
             responseReceivedInCheckBox.TabIndex = 9;
             responseReceivedInCheckBox.Text = "Response must be received within";
             responseReceivedInCheckBox.UseVisualStyleBackColor = true;
-            responseReceivedInCheckBox.CheckedChanged += checkBox1_CheckedChanged;
+            responseReceivedInCheckBox.CheckedChanged += responseReceivedInCheckBox_CheckedChanged;
             // 
             // responseLifetimeCheckBox
             // 
@@ -993,7 +993,7 @@ namespace WelveVik
             certSubjectDNTextBox.ReadOnly = true;
             certSubjectDNTextBox.Size = new System.Drawing.Size(415, 21);
             certSubjectDNTextBox.TabIndex = 3;
-            certSubjectDNTextBox.TextChanged += textBox2_TextChanged;
+            certSubjectDNTextBox.TextChanged += certSubjectDNTextBox_TextChanged;
             // 
             // chooseCertButton
             // 
@@ -2155,7 +2155,7 @@ namespace WelveVik
             // 
             toolStrip.AutoSize = false;
             toolStrip.ImageScalingSize = new System.Drawing.Size(32, 32);
-            toolStrip.Items.AddRange(new ToolStripItem[] { newTestCaseToolStripButton, deleteTestCaseoolStripButton, renameTestCaseToolStripButton, toolStripSeparator3, startServerToolStripButton, stopServerToolStripButton, toolStripSeparator4, viewServiceLogToolStripButton, viewRevCheckLogsToolStripButton, toolStripSeparator5, showWebSummaryTolStripButton3, toolStripSeparator6, emailServerSettingsToolStripButton, proxySettingsToolStripButton, webPageToolStripButton, globalSettingsToolStripButton, helpToolStripButton });
+            toolStrip.Items.AddRange(new ToolStripItem[] { newTestCaseToolStripButton, deleteTestCaseToolStripButton, renameTestCaseToolStripButton, toolStripSeparator3, startServerToolStripButton, stopServerToolStripButton, toolStripSeparator4, viewServiceLogToolStripButton, viewRevCheckLogsToolStripButton, toolStripSeparator5, showWebSummaryToolStripButton, toolStripSeparator6, emailServerSettingsToolStripButton, proxySettingsToolStripButton, webPageToolStripButton, globalSettingsToolStripButton, helpToolStripButton });
             toolStrip.Location = new System.Drawing.Point(0, 0);
             toolStrip.Name = "toolStrip";
             toolStrip.Size = new System.Drawing.Size(1350, 45);
@@ -2173,15 +2173,15 @@ namespace WelveVik
             newTestCaseToolStripButton.Text = "New Test Case";
             newTestCaseToolStripButton.Click += newURLToolStripButton_Click;
             // 
-            // deleteTestCaseoolStripButton
+            // deleteTestCaseToolStripButton
             // 
-            deleteTestCaseoolStripButton.DisplayStyle = ToolStripItemDisplayStyle.Image;
-            deleteTestCaseoolStripButton.Image = WelveVik.Properties.Resources.KMinusIcon;
-            deleteTestCaseoolStripButton.ImageTransparentColor = System.Drawing.Color.Magenta;
-            deleteTestCaseoolStripButton.Name = "deleteTestCaseoolStripButton";
-            deleteTestCaseoolStripButton.Size = new System.Drawing.Size(36, 42);
-            deleteTestCaseoolStripButton.Text = "Delete Test Case";
-            deleteTestCaseoolStripButton.Click += deleteTestCaseoolStripButton_Click;
+            deleteTestCaseToolStripButton.DisplayStyle = ToolStripItemDisplayStyle.Image;
+            deleteTestCaseToolStripButton.Image = WelveVik.Properties.Resources.KMinusIcon;
+            deleteTestCaseToolStripButton.ImageTransparentColor = System.Drawing.Color.Magenta;
+            deleteTestCaseToolStripButton.Name = "deleteTestCaseToolStripButton";
+            deleteTestCaseToolStripButton.Size = new System.Drawing.Size(36, 42);
+            deleteTestCaseToolStripButton.Text = "Delete Test Case";
+            deleteTestCaseToolStripButton.Click += deleteTestCaseToolStripButton_Click;
             // 
             // renameTestCaseToolStripButton
             // 
@@ -2220,7 +2220,7 @@ namespace WelveVik
             stopServerToolStripButton.Name = "stopServerToolStripButton";
             stopServerToolStripButton.Size = new System.Drawing.Size(42, 42);
             stopServerToolStripButton.Text = "Stop Server";
-            stopServerToolStripButton.Click += toolStripButton5_Click;
+            stopServerToolStripButton.Click += stopServerToolStripButton_Click;
             // 
             // toolStripSeparator4
             // 
@@ -2252,15 +2252,15 @@ namespace WelveVik
             toolStripSeparator5.Name = "toolStripSeparator5";
             toolStripSeparator5.Size = new System.Drawing.Size(6, 45);
             // 
-            // showWebSummaryTolStripButton3
+            // showWebSummaryToolStripButton
             // 
-            showWebSummaryTolStripButton3.DisplayStyle = ToolStripItemDisplayStyle.Image;
-            showWebSummaryTolStripButton3.Image = WelveVik.Properties.Resources.websiteicon48;
-            showWebSummaryTolStripButton3.ImageTransparentColor = System.Drawing.Color.Magenta;
-            showWebSummaryTolStripButton3.Name = "showWebSummaryTolStripButton3";
-            showWebSummaryTolStripButton3.Size = new System.Drawing.Size(36, 42);
-            showWebSummaryTolStripButton3.Text = "Show Web Summary";
-            showWebSummaryTolStripButton3.Click += showWebSummaryTolStripButton3_Click;
+            showWebSummaryToolStripButton.DisplayStyle = ToolStripItemDisplayStyle.Image;
+            showWebSummaryToolStripButton.Image = WelveVik.Properties.Resources.websiteicon48;
+            showWebSummaryToolStripButton.ImageTransparentColor = System.Drawing.Color.Magenta;
+            showWebSummaryToolStripButton.Name = "showWebSummaryToolStripButton";
+            showWebSummaryToolStripButton.Size = new System.Drawing.Size(36, 42);
+            showWebSummaryToolStripButton.Text = "Show Web Summary";
+            showWebSummaryToolStripButton.Click += showWebSummaryToolStripButton_Click;
             // 
             // toolStripSeparator6
             // 

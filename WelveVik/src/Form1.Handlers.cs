@@ -131,7 +131,7 @@ namespace WelveVik
 			viewRevCheckLogs();
 		}
 
-		private void showWebSummaryTolStripButton3_Click(object sender, System.EventArgs e)
+		private void showWebSummaryToolStripButton_Click(object sender, System.EventArgs e)
 		{
 			viewWebPageSummary();
 		}
@@ -271,7 +271,7 @@ namespace WelveVik
 			responseLifeTimeComboBox.Enabled = responseLifetimeSecsNumeric.Enabled = responseLifetimeCheckBox.Checked; 
 		}
 
-		private void checkBox1_CheckedChanged(object sender, EventArgs e)
+		private void responseReceivedInCheckBox_CheckedChanged(object sender, EventArgs e)
 		{
 			responseReceivedMillisecsNumeric.Enabled = responseReceivedInCheckBox.Checked;
 		}

@@ -21,7 +21,7 @@ namespace WelveVik
         private System.Windows.Forms.MenuStrip menuStrip1;
         private System.Windows.Forms.Panel panel2;
         private System.Windows.Forms.Panel panel3;
-        private System.Windows.Forms.ToolStripMenuItem uRLToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem fileToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem newTestCaseToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem deleteTestCaseToolStripMenuItem;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator1;
@@ -51,7 +51,7 @@ namespace WelveVik
         private System.Windows.Forms.ListBox outputListBox;
         private System.Windows.Forms.ToolStrip toolStrip;
         private System.Windows.Forms.ToolStripButton newTestCaseToolStripButton;
-        private System.Windows.Forms.ToolStripButton deleteTestCaseoolStripButton;
+        private System.Windows.Forms.ToolStripButton deleteTestCaseToolStripButton;
         private System.Windows.Forms.ToolStripButton renameTestCaseToolStripButton;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator3;
         private System.Windows.Forms.ToolStripButton startServerToolStripButton;
@@ -94,7 +94,7 @@ namespace WelveVik
         private System.Windows.Forms.ToolStripButton viewServiceLogToolStripButton;
         private System.Windows.Forms.ToolStripButton viewRevCheckLogsToolStripButton;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator5;
-        private System.Windows.Forms.ToolStripButton showWebSummaryTolStripButton3;
+        private System.Windows.Forms.ToolStripButton showWebSummaryToolStripButton;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator6;
         private System.Windows.Forms.ToolStripButton emailServerSettingsToolStripButton;
         private System.Windows.Forms.ToolStripButton proxySettingsToolStripButton;
@@ -256,7 +256,7 @@ namespace WelveVik
             lv.Columns[lv.Columns.Count - 1].Width = -2;
         }
 
-        private void textBox2_TextChanged(object sender, EventArgs e)
+        private void certSubjectDNTextBox_TextChanged(object sender, EventArgs e)
         {
 
         }
