@@ -275,8 +275,7 @@ namespace WelveVik
                     using (FileStream fs = new FileStream(ofd.FileName, FileMode.Open, FileAccess.Read))
                     {
                         X509CertificateParser parser = new X509CertificateParser();
-                        X509Certificate cert = parser.ReadCertificate(fs);
-                        return cert;
+                        return parser.ReadCertificate(fs);
                     }
                 }
             }
@@ -661,7 +660,7 @@ namespace WelveVik
 
                         // Each entry is inserted at the top, so the list ends up in the reverse of
                         // the order getEntries returned.
-                        tc.DataListView.Items.Insert(0,entry.getListViewItem( (entry.TestPassed ? 0 : 1)));
+                        tc.DataListView.Items.Insert(0,entry.getListViewItem( (entry.TestPassed ? PASS_IMAGE_INDEX : FAIL_IMAGE_INDEX)));
                     }
                 }
 
@@ -789,11 +788,11 @@ namespace WelveVik
 
         private void setProxySettings()
         {
-            ProxySettingsForm esf = new ProxySettingsForm();
+            ProxySettingsForm psf = new ProxySettingsForm();
 
-            esf.Settings = m_settings.ProxySettings;
+            psf.Settings = m_settings.ProxySettings;
 
-            if (DialogResult.OK == esf.ShowDialog())
+            if (DialogResult.OK == psf.ShowDialog())
             {
                 save();
             }

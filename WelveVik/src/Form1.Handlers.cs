@@ -10,7 +10,6 @@ using OCSPMonDataLib.Config;
 using System.ServiceProcess;
 using Org.BouncyCastle.Asn1.X509;
 using Org.BouncyCastle.X509;
-using WelveVik.Utils;
 
 namespace WelveVik
 {
@@ -324,7 +323,6 @@ namespace WelveVik
 			try
 			{
 				ServiceController service = new ServiceController(SERVICE_NAME);
-				TimeSpan timeout = TimeSpan.FromSeconds(5);
 
 				if (service.Status == ServiceControllerStatus.Running)
 				{

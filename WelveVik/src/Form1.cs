@@ -318,7 +318,7 @@ namespace WelveVik
             this.chooseCertButton.Enabled = enable;
             // The view button stays enabled in both modes, so a certificate can still be inspected
             // while locked.
-            this.viewCertButton.Enabled = true; ;
+            this.viewCertButton.Enabled = true;
             this.expectedResultComboBox.Enabled = enable;
             this.emailOnErrorCheckBox.Enabled = enable;
             // Dependent controls are enabled only while editing and while their controlling check
@@ -441,8 +441,8 @@ namespace WelveVik
                 this.createCrlOrOcspTab();
 
                 // set the control panel
-                this.splitContainer.Panel2.Controls.Add(this.tabControl as Control);
-                this.splitContainer.Panel2.Controls.Remove(this.summaryPanel as Control);
+                this.splitContainer.Panel2.Controls.Add(this.tabControl);
+                this.splitContainer.Panel2.Controls.Remove(this.summaryPanel);
                 // With no test case, every control is reset to fixed defaults: 300 ms response
                 // time, 300 s lifetime, 30 days cert expiry, CRL lifetime 5 with "more than",
                 // 10000 ms download, and size 10 "more than".
