@@ -27,8 +27,7 @@ namespace ElreRel
 
             // Fetching the response completes the FTP transfer, and server errors surface here as
             // exceptions.
-            FtpWebResponse response = (FtpWebResponse)request.GetResponse();
-            response.Close();
+            request.GetResponse().Close();
         }
 
         public void uploadFile(string ftpServer, string username, string password, string filename)

@@ -4,7 +4,7 @@ using System.ServiceProcess;
 namespace ElreRel
 {
 	/// <summary>
-	/// Summary description for Initialiser.
+	/// Summary description for ProjectInstaller.
 	/// </summary>
 	[System.ComponentModel.RunInstaller(true)]
 	public class ProjectInstaller : System.Configuration.Install.Installer

@@ -138,9 +138,9 @@ namespace ElreRel
 			try
 			{
 				// kill any existing threads
-				foreach (Object tester in m_ocspTestCases)
+				foreach (OCSPTester tester in m_ocspTestCases)
 				{
-					((OCSPTester)tester).Terminate = true;
+					tester.Terminate = true;
 				}
 				m_ocspTestCases.Clear();
 
@@ -365,8 +365,7 @@ namespace ElreRel
 					}
 					String htmlStrFooter = getFooter(goodTestCases, failedTestCases);
 
-					String summaryData = htmlStrHeader + htmlBody + htmlStrFooter;
-					writeWebSummaryFiles(summaryData);
+					writeWebSummaryFiles(htmlStrHeader + htmlBody + htmlStrFooter);
 				}
 			}
 			catch (Exception ex)
@@ -398,11 +397,11 @@ namespace ElreRel
 				FTPUpload ftpClient = new FTPUpload();
 				ftpClient.uploadFileData(m_settings.WebPageSettings.FtpServer, m_settings.WebPageSettings.FtpUsername, m_settings.WebPageSettings.FtpPassword, summaryData);
 
-				string	webSettings = Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData) + @"\Teltalin\OCSPMonitor\web";
+				string	webFolder = Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData) + @"\Teltalin\OCSPMonitor\web";
 				Uri pageUri = new Uri(m_settings.WebPageSettings.FtpServer);
-				ftpClient.uploadFile(new Uri(pageUri, "web20.css").AbsoluteUri, m_settings.WebPageSettings.FtpUsername, m_settings.WebPageSettings.FtpPassword, webSettings + @"\web20.css");
-				ftpClient.uploadFile(new Uri(pageUri, "green_tick.png").AbsoluteUri, m_settings.WebPageSettings.FtpUsername, m_settings.WebPageSettings.FtpPassword, webSettings + @"\green_tick.png");
-				ftpClient.uploadFile(new Uri(pageUri, "red_cross.png").AbsoluteUri, m_settings.WebPageSettings.FtpUsername, m_settings.WebPageSettings.FtpPassword, webSettings + @"\red_cross.png");
+				ftpClient.uploadFile(new Uri(pageUri, "web20.css").AbsoluteUri, m_settings.WebPageSettings.FtpUsername, m_settings.WebPageSettings.FtpPassword, webFolder + @"\web20.css");
+				ftpClient.uploadFile(new Uri(pageUri, "green_tick.png").AbsoluteUri, m_settings.WebPageSettings.FtpUsername, m_settings.WebPageSettings.FtpPassword, webFolder + @"\green_tick.png");
+				ftpClient.uploadFile(new Uri(pageUri, "red_cross.png").AbsoluteUri, m_settings.WebPageSettings.FtpUsername, m_settings.WebPageSettings.FtpPassword, webFolder + @"\red_cross.png");
 			}
 			catch (Exception ex)
 			{
@@ -416,20 +415,20 @@ namespace ElreRel
 			{
 				// Assets are copied next to LocalFilename because the page refers to them by
 				// relative name. Overwrite replaces earlier copies.
-				string	oldDir = Path.GetDirectoryName(m_settings.WebPageSettings.LocalFilename);
-				string	newDir = Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData) + @"\Teltalin\OCSPMonitor\web";
+				string	pageFolder = Path.GetDirectoryName(m_settings.WebPageSettings.LocalFilename);
+				string	webFolder = Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData) + @"\Teltalin\OCSPMonitor\web";
 
-				File.Copy(newDir + @"\web20.css", oldDir + @"\web20.css", true);
-				File.Copy(newDir + @"\green_tick.png", oldDir + @"\green_tick.png", true);
-				File.Copy(newDir + @"\red_cross.png", oldDir + @"\red_cross.png", true);
-				File.Copy(newDir + @"\bg1.png", oldDir + @"\bg1.png", true);
+				File.Copy(webFolder + @"\web20.css", pageFolder + @"\web20.css", true);
+				File.Copy(webFolder + @"\green_tick.png", pageFolder + @"\green_tick.png", true);
+				File.Copy(webFolder + @"\red_cross.png", pageFolder + @"\red_cross.png", true);
+				File.Copy(webFolder + @"\bg1.png", pageFolder + @"\bg1.png", true);
 
 				// FileMode.Create truncates an existing page.
 				FileStream fs = new FileStream(m_settings.WebPageSettings.LocalFilename, FileMode.Create, FileAccess.Write);
-				StreamWriter m_streamWriter = new StreamWriter(fs);
-				m_streamWriter.Write(summaryData);
+				StreamWriter streamWriter = new StreamWriter(fs);
+				streamWriter.Write(summaryData);
 
-				m_streamWriter.Close();
+				streamWriter.Close();
 				fs.Close();
 			}
 			catch (Exception ex)

@@ -183,8 +183,7 @@ namespace ElreRel.CRLTestCases
                 // Only the first domain in the current forest's collection is used. Outside a
                 // domain, GetCurrentForest throws, and that error is wrapped with the "Unable to
                 // get local domain" prefix.
-                Forest currentForest = Forest.GetCurrentForest();
-                DomainCollection domainCollection = currentForest.Domains;
+                DomainCollection domainCollection = Forest.GetCurrentForest().Domains;
                 if (domainCollection != null)
                 {
                     Domain currentDomain = domainCollection[0];
@@ -308,7 +307,7 @@ namespace ElreRel.CRLTestCases
             // without credentials.
             if (m_proxySettings.Username != null && m_proxySettings.Username.Length > 0)
             {
-                proxy.Credentials = new System.Net.NetworkCredential(m_proxySettings.Username, m_proxySettings.Password, m_proxySettings.ProxyDomain) as System.Net.ICredentials;
+                proxy.Credentials = new System.Net.NetworkCredential(m_proxySettings.Username, m_proxySettings.Password, m_proxySettings.ProxyDomain);
             }
 
             return proxy;
@@ -336,8 +335,8 @@ namespace ElreRel.CRLTestCases
                 {
                     // A copy from an earlier run must not stand in when the entry holds no CRL.
                     File.Delete(crlFilename);
-                    DirectoryEntry rootDSE = new DirectoryEntry(getAbsoluteLdapUri());
-                    PropertyValueCollection propertyValueCollection = rootDSE.Properties["certificateRevocationList"];
+                    DirectoryEntry entry = new DirectoryEntry(getAbsoluteLdapUri());
+                    PropertyValueCollection propertyValueCollection = entry.Properties["certificateRevocationList"];
                     // The attribute can hold several values. Only the first non-null one is saved
                     // as the CRL, and the rest are ignored.
                     foreach (Object asnObject in propertyValueCollection)
@@ -349,13 +348,12 @@ namespace ElreRel.CRLTestCases
                         }
                     }
 
-                    rootDSE.Close();
-                    rootDSE.Dispose();
+                    entry.Close();
+                    entry.Dispose();
                 }
                 else if (m_testCase.CrlUri.ToLower().StartsWith("file"))
                 {
-                    Uri fileUri = new Uri(m_testCase.CrlUri);
-                    string localpath = fileUri.LocalPath;
+                    string localpath = new Uri(m_testCase.CrlUri).LocalPath;
                     if (!File.Exists(localpath))
                     {
                         throw new Exception("The file referenced by " + m_testCase.CrlUri + " does not exist.  Check this location is valid for the CRL");

@@ -130,7 +130,7 @@ namespace ElreRel.OCSPTestCases
             }
 
             // skip weekends if configured
-            if (m_testCase.DontRunAtWeekends && m_testCase.DontRunAtWeekends)
+            if (m_testCase.DontRunAtWeekends)
             {
                 if (!isWeekend())
                 {
@@ -229,7 +229,7 @@ namespace ElreRel.OCSPTestCases
             }
 
             // perform the test
-            string descriptionOfProblem = "None";
+            string receivedResponse = "None";
             bool testPassed = true;
 
             // call the check - this will return some information about the check
@@ -244,7 +244,7 @@ namespace ElreRel.OCSPTestCases
                 switch (checkResult.ResponseStatus)
                 {
                     case ResponseStatus.INTERNAL_ERROR:
-                        descriptionOfProblem = "Error - Internal Error";
+                        receivedResponse = "Error - Internal Error";
                         if (m_testCase.ExpectedResult != ExpectedResults.ERROR_INTERNAL_ERROR)
                         {
                             testPassed = false;
@@ -252,7 +252,7 @@ namespace ElreRel.OCSPTestCases
                         break;
 
                     case ResponseStatus.MALFORMED_REQUEST:
-                        descriptionOfProblem = "Error - Malformed Request";
+                        receivedResponse = "Error - Malformed Request";
                         if (m_testCase.ExpectedResult != ExpectedResults.ERROR_MALFORMED_REQUEST)
                         {
                             testPassed = false;
@@ -260,21 +260,21 @@ namespace ElreRel.OCSPTestCases
                         break;
 
                     case ResponseStatus.SIGNATURE_REQUIRED:
-                        descriptionOfProblem = "Error - Signature Required";
+                        receivedResponse = "Error - Signature Required";
                         if (m_testCase.ExpectedResult != ExpectedResults.ERROR_SIGNATURE_REQUIRED)
                         {
                             testPassed = false;
                         }
                         break;
                     case ResponseStatus.TRY_LATER:
-                        descriptionOfProblem = "Error - Try Later";
+                        receivedResponse = "Error - Try Later";
                         if (m_testCase.ExpectedResult != ExpectedResults.ERROR_TRY_LATER)
                         {
                             testPassed = false;
                         }
                         break;
                     case ResponseStatus.UNAUTHORIZED:
-                        descriptionOfProblem = "Error - Unauthorized";
+                        receivedResponse = "Error - Unauthorized";
                         if (m_testCase.ExpectedResult != ExpectedResults.ERROR_UNAUTHORIZED)
                         {
                             testPassed = false;
@@ -286,21 +286,21 @@ namespace ElreRel.OCSPTestCases
                         switch (checkResult.CertificateStatus)
                         {
                             case RevocationStatus.GOOD:
-                                descriptionOfProblem = "Success - Good";
+                                receivedResponse = "Success - Good";
                                 if (m_testCase.ExpectedResult != ExpectedResults.SUCCESS_GOOD)
                                 {
                                     testPassed = false;
                                 }
                                 break;
                             case RevocationStatus.REVOKED:
-                                descriptionOfProblem = "Success - Revoked";
+                                receivedResponse = "Success - Revoked";
                                 if (m_testCase.ExpectedResult != ExpectedResults.SUCCESS_REVOKED)
                                 {
                                     testPassed = false;
                                 }
                                 break;
                             case RevocationStatus.UNKNOWN:
-                                descriptionOfProblem = "Success - Unknown";
+                                receivedResponse = "Success - Unknown";
                                 if (m_testCase.ExpectedResult != ExpectedResults.SUCCESS_UNKNOWN)
                                 {
                                     testPassed = false;
@@ -312,12 +312,12 @@ namespace ElreRel.OCSPTestCases
             } else
             {
                 testPassed = false;
-                descriptionOfProblem = "Error";
+                receivedResponse = "Error";
             }
 
             // A CRL test always passes "CRL" as the received response, so failure text for CRL
             // cases comes from the error message instead.
-            processResults(testPassed, descriptionOfProblem, checkResult.ErrorMessage);
+            processResults(testPassed, receivedResponse, checkResult.ErrorMessage);
         }
 
         private void logToEventLog(string errorMsg)
@@ -544,8 +544,7 @@ namespace ElreRel.OCSPTestCases
                 email.From = new System.Net.Mail.MailAddress(m_settings.MailServerSettings.FromEmailAddress);
                 // Recipients are separated by semicolons, and empty items from doubled or trailing
                 // separators are skipped.
-                string[] recipients = m_testCase.EmailRecipients.Split(';');
-                foreach (string str in recipients)
+                foreach (string str in m_testCase.EmailRecipients.Split(';'))
                 {
                     if (str != null && str.Length > 0)
                     {
