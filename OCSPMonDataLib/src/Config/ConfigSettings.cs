@@ -13,13 +13,13 @@ namespace OCSPMonDataLib.Config
         public void AddTestCase(string testCaseName, string url, HttpReqMethod httpReqMethod, 
             Org.BouncyCastle.X509.X509Certificate cert, 
             ExpectedResults expectedResult, bool emailOnFail, string emailRecipients, IntervalType intervalType, 
-            int interval, bool sendNonce, long responseWithinSecs, long responseLifetimeSecs, 
+            int interval, bool sendNonce, long responseWithinMillisecs, long responseLifetimeSecs, 
             bool responseLifetimeMustBeGreaterThan, bool responseLifetimeMustBeLessThan,
             bool runScriptOnError, bool logToEventLog)
         {
             TestCaseSettings tcs = new TestCaseSettings(testCaseName, url, httpReqMethod, cert, 
                 expectedResult, emailOnFail, emailRecipients, intervalType, interval, sendNonce, 
-                responseWithinSecs, responseLifetimeSecs, responseLifetimeMustBeGreaterThan, responseLifetimeMustBeLessThan,
+                responseWithinMillisecs, responseLifetimeSecs, responseLifetimeMustBeGreaterThan, responseLifetimeMustBeLessThan,
                 runScriptOnError, logToEventLog);
             m_testCases.Add(tcs);
         }
@@ -283,9 +283,9 @@ namespace OCSPMonDataLib.Config
                 m_globalSettings = (GlobalSettings)deserializeObject(sr);
 
 
-                foreach (object o in m_testCases)
+                foreach (TestCaseSettings tc in m_testCases)
                 {
-                    ((TestCaseSettings)o).setupListView();
+                    tc.setupListView();
                 }
             }
         }

@@ -223,10 +223,7 @@ namespace OCSPMonDataLib.Config
 				return "";
 			}
 
-			byte[] tempByteArray = cert.GetEncoded();
-			string tempString = System.Convert.ToBase64String(tempByteArray);
-
-			return tempString;
+			return System.Convert.ToBase64String(cert.GetEncoded());
 		}
 
 
@@ -394,13 +391,13 @@ namespace OCSPMonDataLib.Config
 		}
 
 		/// <summary>
-		/// responseWithinSecs is stored unchanged as milliseconds, so callers pass milliseconds,
+		/// responseWithinMillisecs is stored unchanged, so callers pass milliseconds,
 		/// for example 1000 for one second. responseLifetimeMustBeLessThan is accepted but never
 		/// stored. Fields not listed here, such as the proxy and revocation list settings, keep
 		/// their defaults.
 		/// </summary>
 		public TestCaseSettings(String testCaseName, String url, HttpReqMethod httpReqMethod, Org.BouncyCastle.X509.X509Certificate cert, ExpectedResults expectedResult, bool emailOnFail, String emailRecipients,
-			IntervalType intervalType, int interval, bool sendNonce, long responseWithinSecs, long responseLifetimeSecs, bool responseLifetimeMustBeGreaterThan, bool responseLifetimeMustBeLessThan, bool runScriptOnError, bool logToEventLog)
+			IntervalType intervalType, int interval, bool sendNonce, long responseWithinMillisecs, long responseLifetimeSecs, bool responseLifetimeMustBeGreaterThan, bool responseLifetimeMustBeLessThan, bool runScriptOnError, bool logToEventLog)
 		{
 			m_testCaseName = testCaseName;
 			m_url = url;
@@ -413,7 +410,7 @@ namespace OCSPMonDataLib.Config
 			m_intervalType = intervalType;
 			m_interval = interval;
 			m_sendNonce = sendNonce;
-			m_responseWithinMillisecs = responseWithinSecs;
+			m_responseWithinMillisecs = responseWithinMillisecs;
 			m_responseLifetimeSecs = responseLifetimeSecs;
 			m_responseLifetimeMustBeGreaterThan = responseLifetimeMustBeGreaterThan;
 			m_runScriptOnError = runScriptOnError;
