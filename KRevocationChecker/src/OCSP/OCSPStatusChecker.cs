@@ -192,7 +192,7 @@ namespace KRevocationChecker.OCSP
 			return null;
 		}
 
-		private void addServiceLocator(X509Certificate cert, TorreViaReqGenerator requestGen)
+		private void addServiceLocator(X509Certificate cert, OcspReqGenerator requestGen)
 		{
 			// Add serviceLocator
 			Asn1OctetString aiaExtension
@@ -274,7 +274,7 @@ namespace KRevocationChecker.OCSP
 			EventLog.Write("Issuer Certificate: " + issuerCert.SubjectDN.ToString(true, X509Name.DefaultSymbols), LogId);
 
 			// generate an OCSP request
-			TorreViaReqGenerator requestGen = new TorreViaReqGenerator();
+			OcspReqGenerator requestGen = new OcspReqGenerator();
 			CertificateID certId = new CertificateID(CertificateID.HashSha1, issuerCert, CertPath[0].SerialNumber);
 
 			X509Extensions sLocatorList = getServiceLocatorExtension(CertPath[0]);
@@ -292,7 +292,7 @@ namespace KRevocationChecker.OCSP
 				X509Extensions nonceExtension = getNonceExtension();
 				requestGen.SetRequestExtensions(nonceExtension);
 			}
-			TorreViaReq request = null;
+			OcspReq request = null;
 
 			try
 			{
