@@ -248,7 +248,7 @@ namespace KRevocationChecker
 				ocspChecker.PermittedTimeSkewInSecs = m_permittedTimeSkewInSecs;
 				ocspChecker.IncludeNonce = m_includeNonce;
 				ocspChecker.ResponseReceivedWithinCheck = m_responseReceivedWithinCheck;
-				ocspChecker.ResponseReceivedWithinSecs = m_responseReceivedWithinMillisecs;
+				ocspChecker.ResponseReceivedWithinMillisecs = m_responseReceivedWithinMillisecs;
 				ocspChecker.ResponseLifetimeCheck = this.m_responseLifetimeCheck;
 				ocspChecker.ResponseLifetimeGreaterThan = this.m_responseLifetimeGreaterThan;
 				ocspChecker.ResponseLifetimeSecs = m_responseLifetimeSecs;

@@ -226,8 +226,7 @@ namespace KRevocationChecker.CRL
         {
             byte[] data = readFileToByteArray(filename);
             X509CrlParser crlParser = new X509CrlParser();
-            X509Crl crl = crlParser.ReadCrl(data);
-            return crl;
+            return crlParser.ReadCrl(data);
         }
 
         private bool ValidateRemoteCertificate(Object sender, System.Security.Cryptography.X509Certificates.X509Certificate certificate, X509Chain chain, SslPolicyErrors policyErrors)
@@ -277,10 +276,10 @@ namespace KRevocationChecker.CRL
             }
 
             X509CrlParser crlParser = new X509CrlParser();
-            X509Crl m_crl = null;
+            X509Crl crl = null;
             try
             {
-                m_crl = crlParser.ReadCrl(data);
+                crl = crlParser.ReadCrl(data);
             }
             catch (Exception)
             {
@@ -288,7 +287,7 @@ namespace KRevocationChecker.CRL
                 m_errorMessage = "There was an error generating the CRL from the downloaded information.  The CRL data may be corrupt.";
                 return null;
             }
-            return m_crl;
+            return crl;
         }
 
 
@@ -341,8 +340,7 @@ namespace KRevocationChecker.CRL
             }
             catch (Exception e)
             {
-                string error = "There was an error saving the data: " + e.Message;
-                return error;
+                return "There was an error saving the data: " + e.Message;
             }
             return null;
         }
@@ -536,7 +534,7 @@ namespace KRevocationChecker.CRL
                 return null;
             }
 
-            Asn1Sequence seq = (Asn1Sequence)Asn1Sequence.GetInstance(Asn1Object.FromByteArray(pt.GetOctets()));
+            Asn1Sequence seq = Asn1Sequence.GetInstance(Asn1Object.FromByteArray(pt.GetOctets()));
 
             if (seq == null)
             {

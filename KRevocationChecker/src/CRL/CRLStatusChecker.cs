@@ -140,8 +140,7 @@ namespace KRevocationChecker.CRL
             {
                 // Any exception from finding the signer or verifying, including a malformed key
                 // identifier extension, is reported as a signature failure.
-                X509Certificate signer = null;
-                signer = getCrlSigner(crl, CertPath);
+                X509Certificate signer = getCrlSigner(crl, CertPath);
                 if (signer == null)
                 {
                     KRevocationChecker.Log.EventLog.Write("The CRL issuer could not be found.  The CRL may not be trusted or this is the incorrect CRL for this certificate.  CRL Issuser: " + crl.IssuerDN.ToString(), LogId);

@@ -30,7 +30,7 @@ namespace KRevocationChecker.OCSP
 		private string m_httpReqMethod = "POST";
 		private bool m_includeNonce = false;
 		private bool m_responseReceivedWithinCheck = false;
-		private long m_responseReceivedWithinSecs = 60;
+		private long m_responseReceivedWithinMillisecs = 60;
 		private bool m_responseLifetimeCheck = false;
 		private bool m_responseLifetimeGreaterThan = false;
 		private long m_responseLifetimeSecs = 60;
@@ -53,10 +53,10 @@ namespace KRevocationChecker.OCSP
 			set { m_responseReceivedWithinCheck = value; }
 		}
 
-		public long ResponseReceivedWithinSecs
+		public long ResponseReceivedWithinMillisecs
 		{
-			get { return m_responseReceivedWithinSecs; }
-			set { m_responseReceivedWithinSecs = value; }
+			get { return m_responseReceivedWithinMillisecs; }
+			set { m_responseReceivedWithinMillisecs = value; }
 		}
 
 		public bool ResponseLifetimeCheck
@@ -180,12 +180,12 @@ namespace KRevocationChecker.OCSP
 				if (location.AccessMethod.Id.CompareTo(X509ObjectIdentifiers.OcspAccessMethod.Id) == 0)
 				{
 					AuthorityInformationAccess aiaLocation = new AuthorityInformationAccess(location);
-					ServiceLocator seviceLoctex = new ServiceLocator(cert.IssuerDN, aiaLocation.ToAsn1Object());
+					ServiceLocator serviceLocator = new ServiceLocator(cert.IssuerDN, aiaLocation.ToAsn1Object());
 
 					ArrayList sLocatorOIDs = new ArrayList();
 					ArrayList sLocatorValues = new ArrayList();
 					sLocatorOIDs.Add(new DerObjectIdentifier("1.3.6.1.5.5.7.48.1.7"));
-					sLocatorValues.Add(new X509Extension(false, new DerOctetString(seviceLoctex.ToAsn1Object())));
+					sLocatorValues.Add(new X509Extension(false, new DerOctetString(serviceLocator.ToAsn1Object())));
 					return new X509Extensions(sLocatorOIDs, sLocatorValues);					
 				}
 			}	
@@ -216,12 +216,12 @@ namespace KRevocationChecker.OCSP
 				if (location.AccessMethod.Id.CompareTo(X509ObjectIdentifiers.OcspAccessMethod.Id) == 0)
 				{
 					AuthorityInformationAccess aiaLocation = new AuthorityInformationAccess(location);
-					ServiceLocator seviceLocatex = new ServiceLocator(cert.IssuerDN, aiaLocation.ToAsn1Object());
+					ServiceLocator serviceLocator = new ServiceLocator(cert.IssuerDN, aiaLocation.ToAsn1Object());
 
 					ArrayList sLocatorOIDs = new ArrayList();
 					ArrayList sLocatorValues = new ArrayList();
 					sLocatorOIDs.Add(new DerObjectIdentifier("1.3.6.1.5.5.7.48.1.7"));
-					sLocatorValues.Add(new X509Extension(false, new DerOctetString(seviceLocatex.ToAsn1Object())));
+					sLocatorValues.Add(new X509Extension(false, new DerOctetString(serviceLocator.ToAsn1Object())));
 					X509Extensions sLocator = new X509Extensions(sLocatorOIDs, sLocatorValues);
 
 					requestGen.SetRequestExtensions(sLocator);
@@ -341,8 +341,7 @@ namespace KRevocationChecker.OCSP
 
 			try
 			{
-				byte[] der2 = response.GetEncoded();
-				EventLog.Write("OCSP Response Data: " + Convert.ToBase64String(der2), LogId);
+				EventLog.Write("OCSP Response Data: " + Convert.ToBase64String(response.GetEncoded()), LogId);
 			}
 			catch (Exception ignore)
 			{
@@ -548,7 +547,7 @@ namespace KRevocationChecker.OCSP
 			return null; // no error
 		}
 
-		private string getBytesAsASCIIStr(byte[] data)
+		private string getBytesAsHexStr(byte[] data)
 		{
 			StringBuilder sOut = new StringBuilder(data.Length * 2);
 			foreach (byte b in data)
@@ -694,10 +693,10 @@ namespace KRevocationChecker.OCSP
 
 			if (m_responseReceivedWithinCheck == true)
 			{ 
-				if (m_responseTimeMillisecs > m_responseReceivedWithinSecs)
+				if (m_responseTimeMillisecs > m_responseReceivedWithinMillisecs)
 				{
-					res.ErrorMessage = "The OCSP response was not received in the expected time of " + m_responseReceivedWithinSecs + " milliseconds.";
-					EventLog.Write("The OCSP response was not received in the expected time of " + m_responseReceivedWithinSecs + " milliseconds." +
+					res.ErrorMessage = "The OCSP response was not received in the expected time of " + m_responseReceivedWithinMillisecs + " milliseconds.";
+					EventLog.Write("The OCSP response was not received in the expected time of " + m_responseReceivedWithinMillisecs + " milliseconds." +
 						"The response was recevied in " + m_responseTimeMillisecs + " milliseconds", LogId);
 					return res;
 				}
@@ -760,8 +759,7 @@ namespace KRevocationChecker.OCSP
 					EventLog.Write("OCSP Response Signer: " + signingCertificate.SubjectDN.ToString(true, X509Name.DefaultSymbols), LogId);
 					EventLog.Write("OCSP Response Signer Certificate Data: " + Convert.ToBase64String(signingCertificate.GetEncoded()), LogId);
 
-					string validationMsg = null;
-					validationMsg = checkSignerCertKeyUsage(signingCertificate);
+					string validationMsg = checkSignerCertKeyUsage(signingCertificate);
 					if (validationMsg != null)
 					{
 						res.ErrorMessage = validationMsg;
@@ -785,7 +783,7 @@ namespace KRevocationChecker.OCSP
 							if (i >= nonceValueRx.Length || i >= m_nonceSent.Length || m_nonceSent[i] != nonceValueRx[i])
 							{
 								res.ErrorMessage = "The NONCE value contained in the response did not match the NONCE sent.";
-								EventLog.Write("The NONCE value contained in the response did not match the NONCE sent. Nonce Sent: " + getBytesAsASCIIStr(m_nonceSent) + " Nonce Received: " + getBytesAsASCIIStr(nonceValueRx), LogId);
+								EventLog.Write("The NONCE value contained in the response did not match the NONCE sent. Nonce Sent: " + getBytesAsHexStr(m_nonceSent) + " Nonce Received: " + getBytesAsHexStr(nonceValueRx), LogId);
 								return res;
 							}
 						}
