@@ -116,7 +116,7 @@ namespace VisualPathBuilderLib
 				if (!cert.IsTimeValid)
 				{
 					correct = false;
-					m_result.Result = 0;
+					m_result.Result = PathBuildReturnCodes.NoPathFound;
 					m_result.Errors.Add(new PathBuildError("The certificate has expired or is not yet valid.",cert));
 				}
 
@@ -143,7 +143,7 @@ namespace VisualPathBuilderLib
 					if (publicKey == null)
 					{ 
 						cert.IsSignatureValid = CertUtils.SIGNATURE_UNABLE_TO_VERIFY;
-						m_result.Result = 0;
+						m_result.Result = PathBuildReturnCodes.NoPathFound;
 						m_result.Errors.Add(new PathBuildError("The issuer of this certificate could not be found",cert));
 						correct = false;
 					}
@@ -156,7 +156,7 @@ namespace VisualPathBuilderLib
 				catch (Exception)
 				{
 					cert.IsSignatureValid = CertUtils.SIGNATURE_NOT_VALID;
-					m_result.Result = 0;
+					m_result.Result = PathBuildReturnCodes.NoPathFound;
 					m_result.Errors.Add(new PathBuildError("The certificate's signature did not verify.  It could be corrupt or an invalid certificate.",cert));
 					correct = false;
 				}
@@ -184,8 +184,7 @@ namespace VisualPathBuilderLib
 		public void Display()
 		{
 			DisplayForm f = new DisplayForm();
-			ArrayList dummyList = addDummyRoot();
-			f.AddCertificates(dummyList);
+			f.AddCertificates(addDummyRoot());
 			f.ShowDialog();
 		}
 	

@@ -141,7 +141,6 @@ namespace VisualPathBuilderLib
         public CertPath GetPath(string certFilename)
 		{
 			X509Certificate cert = null;
-			CertPath path = new CertPath();
 
            
             PathBuildResult result = new PathBuildResult();
@@ -156,14 +155,14 @@ namespace VisualPathBuilderLib
             catch (Exception)
             {
                 result.AddError("There was an error loading the certificate from " + certFilename + ".  File may be corrupt or is not a valid certificate");
-                result.Result = 0;
+                result.Result = PathBuildReturnCodes.NoPathFound;
                 return new CertPath(result);
             }
 
             if (cert == null)
             {
                 result.AddError("Could not parse certificate data contained in " + certFilename + ".  File may be corrupt or does not contain valid ASN1 encoding for an X509 certificate.");
-                result.Result = 0;
+                result.Result = PathBuildReturnCodes.NoPathFound;
                 return new CertPath(result);
             }
 
@@ -189,7 +188,7 @@ namespace VisualPathBuilderLib
 			if (endCert == null)
 			{
                 result.AddError("Certificate passed was null.");
-                result.Result = 0;
+                result.Result = PathBuildReturnCodes.NoPathFound;
                 return new CertPath(result);
 			}
 

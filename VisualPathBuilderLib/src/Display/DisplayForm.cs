@@ -22,7 +22,7 @@ namespace VisualPathBuilderLib.Display
 		private System.Windows.Forms.Panel topPanel;
 		private System.Windows.Forms.Panel bottomPanel;
 		private System.Windows.Forms.Panel drawingPanel;
-		private System.Windows.Forms.Panel tickPanel;
+		private System.Windows.Forms.Panel arrowPanel;
 		private System.Windows.Forms.Panel certificatePanel;
 		private System.Windows.Forms.Label certificatePanelDiscoveredFromLabel;
 		private System.Windows.Forms.Label certificatePanelSignatureLabel;
@@ -94,8 +94,6 @@ namespace VisualPathBuilderLib.Display
 				uname = (("[" + cert.BCCertificate.IssuerDN) + cert.BCCertificate.SerialNumber) + "]";
 			}
 
-			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(DisplayForm));
-			
 			// These fields are replaced on every call, so they refer only to the most recent card.
 			// Earlier cards stay in drawingPanel.Controls. The double-click handler works from the
 			// sender's Name rather than from these fields.
@@ -111,7 +109,7 @@ namespace VisualPathBuilderLib.Display
 			
 			this.certificatePanelDiscoveredFromLabel = new System.Windows.Forms.Label();
 			
-			this.tickPanel = new System.Windows.Forms.Panel();
+			this.arrowPanel = new System.Windows.Forms.Panel();
 			
 			this.certificatePanelTimeResultImage = new System.Windows.Forms.PictureBox();
 			
@@ -137,10 +135,10 @@ namespace VisualPathBuilderLib.Display
 			// drawingPanel
 			
 			this.drawingPanel.Controls.Add(this.certificatePanel);
-			this.drawingPanel.Controls.Add(this.tickPanel);
+			this.drawingPanel.Controls.Add(this.arrowPanel);
 			
 			// certificatePanel.
-			this.certificatePanel.BackgroundImage = this.certificatePanelImageList.Images[0];
+			this.certificatePanel.BackgroundImage = this.certificatePanelImageList.Images[CERTIFICATE_BORDER_IMG];
 			
 			this.certificatePanel.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
 			
@@ -210,40 +208,39 @@ namespace VisualPathBuilderLib.Display
 			this.certificatePanelDiscoveredFromLabel.Text = "Discovered: "+cert.DiscoveredFrom;
 			this.certificatePanelDiscoveredFromLabel.DoubleClick += new EventHandler(this.certificatePanel_DoubleClick);
 
-			// tickPanel
+			// arrowPanel
 			
 			if(!isLastCert)
 			{
-				// Index 3 is UP_ARROW_IMG, which points from this card up to the card drawn above
-				// it.
-				this.tickPanel.BackgroundImage = this.certificatePanelImageList.Images[3];
+				// The up arrow points from this card up to the card drawn above it.
+				this.arrowPanel.BackgroundImage = this.certificatePanelImageList.Images[UP_ARROW_IMG];
 			}
-			this.tickPanel.BackColor = this.GetColour();
+			this.arrowPanel.BackColor = this.GetColour();
 			
-			this.tickPanel.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
+			this.arrowPanel.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
 
 			// The arrow starts at y + 180 and is 36 high. It fills the gap between this 182-high
 			// card and the next one, 215 below.
-			this.tickPanel.Location = new System.Drawing.Point(x_left+150, initialY+180);
-			this.tickPanel.Name = "tickPanel"+uname;
+			this.arrowPanel.Location = new System.Drawing.Point(x_left+150, initialY+180);
+			this.arrowPanel.Name = "arrowPanel"+uname;
 			
-			this.tickPanel.Size = new System.Drawing.Size(34, 36);
+			this.arrowPanel.Size = new System.Drawing.Size(34, 36);
 			
-			this.tickPanel.TabIndex = (2);
+			this.arrowPanel.TabIndex = (2);
 
 			// certificatePanelTimeResultImage
 
-			int didJump = -1;
+			int imageIndex = -1;
 			if(cert.IsTimeValid)
 			{
-				didJump=TICK_IMG;
+				imageIndex=TICK_IMG;
 			}
 			else
 			{
-				didJump=CROSS_IMG;
+				imageIndex=CROSS_IMG;
 			}
 
-			this.certificatePanelTimeResultImage.BackgroundImage = this.certificatePanelImageList.Images[didJump];
+			this.certificatePanelTimeResultImage.BackgroundImage = this.certificatePanelImageList.Images[imageIndex];
 			
 			this.certificatePanelTimeResultImage.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
 			
@@ -258,20 +255,20 @@ namespace VisualPathBuilderLib.Display
 
 			// certificatePanelSigResultImage
 
-			didJump=-1;
+			imageIndex=-1;
 			// The signature result is a string. Only "Valid" and "Not Valid" are recognised; any
 			// other value shows the question mark.
 			if(cert.IsSignatureValid == "Valid")
 			{
-				didJump=TICK_IMG;
+				imageIndex=TICK_IMG;
 			}
 			else if(cert.IsSignatureValid == "Not Valid")
 			{
-				didJump=CROSS_IMG;
+				imageIndex=CROSS_IMG;
 			}
 			else
 			{
-				didJump=QUESTION_MARK_IMG;
+				imageIndex=QUESTION_MARK_IMG;
 			}
 
 			// The dummy layout was already set above and must not be replaced by the small
@@ -279,7 +276,7 @@ namespace VisualPathBuilderLib.Display
 			if(!cert.IsDummy)
 			{
 				this.certificatePanelSigResultImage.Size = new System.Drawing.Size(22, 18);
-				this.certificatePanelSigResultImage.BackgroundImage = this.certificatePanelImageList.Images[didJump];
+				this.certificatePanelSigResultImage.BackgroundImage = this.certificatePanelImageList.Images[imageIndex];
 				this.certificatePanelSigResultImage.Location = new System.Drawing.Point(38, 90);
 				this.certificatePanelSigResultImage.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
 				this.certificatePanelSigResultImage.Name = "certificatePanelSigResultImage"+uname;
@@ -377,9 +374,7 @@ namespace VisualPathBuilderLib.Display
 				return;
 			}
 
-			string key = ((Control)sender).Name;
-
-			VPCertificate cert = getCertificate(key);
+			VPCertificate cert = getCertificate(((Control)sender).Name);
 			if(cert == null)
 			{
 				return;

@@ -66,12 +66,12 @@ namespace VisualPathBuilderLib.Store
 
 				if (asnAKI != null && asnSKI != null)
 				{
-					AuthorityKeyIdentifier  eikAKI = AuthorityKeyIdentifier.GetInstance(Asn1Object.FromByteArray(asnAKI.GetOctets()));
-					SubjectKeyIdentifier  eikSKI = SubjectKeyIdentifier.GetInstance(Asn1Object.FromByteArray(asnSKI.GetOctets()));
+					AuthorityKeyIdentifier  authorityKeyId = AuthorityKeyIdentifier.GetInstance(Asn1Object.FromByteArray(asnAKI.GetOctets()));
+					SubjectKeyIdentifier  subjectKeyId = SubjectKeyIdentifier.GetInstance(Asn1Object.FromByteArray(asnSKI.GetOctets()));
 
 					// compare the keys
-					byte[] aki = eikAKI.GetKeyIdentifier();
-					byte[] ski = eikSKI.GetKeyIdentifier();
+					byte[] aki = authorityKeyId.GetKeyIdentifier();
+					byte[] ski = subjectKeyId.GetKeyIdentifier();
 					if (aki != null && ski != null && !Arrays.AreEqual(aki, ski))
 						return false;
 				}

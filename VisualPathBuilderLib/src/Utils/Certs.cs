@@ -73,7 +73,6 @@ namespace VisualPathBuilderLib.Utils
         public static X509Certificate[] GetCertificates(StoreName storeName, StoreLocation location)
 		{
 			ArrayList bcList = new ArrayList();
-			ArrayList netList = new ArrayList();
             X509Store certStore = new X509Store(storeName, location);
 			certStore.Open(OpenFlags.ReadOnly);
 
@@ -82,7 +81,6 @@ namespace VisualPathBuilderLib.Utils
 				
 				try
 				{
-					netList.Add(c);
 					Org.BouncyCastle.X509.X509CertificateParser parser = new X509CertificateParser();
 					bcList.Add(parser.ReadCertificate(c.GetRawCertData()));
 				}

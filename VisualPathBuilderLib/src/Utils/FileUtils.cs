@@ -68,8 +68,7 @@ namespace VisualPathBuilderLib.Utils
 
 		public bool saveDataAsBase64(byte[] data, string filename)
 		{
-			string strData = Convert.ToBase64String(data);
-			return saveDataAsBase64(strData, filename);
+			return saveDataAsBase64(Convert.ToBase64String(data), filename);
 		}
 
 		public bool dataIsBase64(byte[] fileData)
@@ -114,8 +113,7 @@ namespace VisualPathBuilderLib.Utils
 
 		public byte[] getStringAsByteArray(string str)
 		{
-			ASCIIEncoding encObj = new ASCIIEncoding();
-			return encObj.GetBytes(str);
+			return new ASCIIEncoding().GetBytes(str);
 		}
 
 		public byte[] getBase64StringAsByteArray(string str)
