@@ -349,7 +349,7 @@ namespace KRevocationChecker.CRL
         {
             byte[] bytes = crl.GetEncoded();
 
-            string diskFilename = getRandomFilename();
+            string diskFilename = getNextCacheFilename();
             if (saveDataAsBinary(bytes, diskFilename) != null)
                 return;
 
@@ -366,7 +366,7 @@ namespace KRevocationChecker.CRL
             saveFileCache();
         }
 
-        private string getRandomFilename()
+        private string getNextCacheFilename()
         {
             string filename = cacheFilename + Settings.Default.lastFileID + ".crl";
             while (File.Exists(filename))
